@@ -1,0 +1,69 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+using EvolutionProtocolDomain.Commands;
+using EvolutionProtocolDomain.Interfaces;
+
+using EvolutionClient.EvolutionProtocol;
+
+namespace EvolutionLauncher.IO
+{
+    public class Test : BaseIO
+    {
+        public Test() 
+            : base()
+        {
+            
+        }
+        public Test(EvolutionLauncher.Interfaces.ILauncherMessaging _defaultSuscriptor)
+            : base(_defaultSuscriptor)
+        {
+        
+        }
+
+
+        /// <summary>
+        /// Sends a single Hello command to check the USB link. The result is true only when a
+        /// non-empty reply was read back.
+        /// </summary>
+        public Boolean Check()
+        {
+            Boolean result = true;
+            List<ICommandData> commandsList = new List<ICommandData>();
+
+            Notify("Creating Command");
+            Hello helloCommand = new Hello(0x00);
+            commandsList.Add(helloCommand);
+
+            Notify("Sending Command");
+            try
+            {
+                Controller controller = new Controller(this.VID,this.PID,commandsList);
+                // When ExecuteAllCommands returns false no message is added and result stays true;
+                // only an exception or an empty reply reports failure.
+                if (controller.ExecuteAllCommands())
+                {
+                    Notify("Checking Response");
+                    String linkChecked = helloCommand.GetResponseData();
+                    // A null or empty reply counts as no answer from the panel.
+                    if (String.IsNullOrEmpty(linkChecked))
+                    {
+                        this.Messages.Add("There was no response from Panel...");
+                        result = false;
+                    }
+                    else
+                    {
+                        this.Messages.Add(String.Format("The response was: {0}",linkChecked));
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                result = false;
+                this.Messages.Add(String.Format("There was an error trying to test connection. Error:{0}", ex.Message));
+            }
+            return result;
+        }
+    }
+}

@@ -1,0 +1,160 @@
+namespace EvolutionMapper.Panel
+{
+    using System;
+    using System.Collections.Generic;
+    using EvolutionMapper.Interfaces;
+    using EvolutionData.Model;
+    using EvolutionData.Services.NetworkService;
+    using EvolutionProtocolDomain.Interfaces;
+    using EvolutionProtocolDomain.Commands;
+    using EvolutionProtocolDomain;
+    using EvolutionData.ModelClass;
+
+    /// <summary>
+    /// Descripción breve de PanelMapper.
+    /// </summary>
+    public class PanelMapper : ICommandMapper
+    {
+        public PanelMapper()
+        {
+        }
+
+        #region ICommandMapper Members
+
+        public List<EvolutionProtocolDomain.Interfaces.ICommandData> GetCommand(byte _node, bool _set)
+        {
+            List<EvolutionProtocolDomain.Interfaces.ICommandData> lstCommands = new List<EvolutionProtocolDomain.Interfaces.ICommandData>();
+
+            //Comando de página principal.
+            if (_set)
+            {
+                lstCommands = this.GetWriteCommand(_node);
+            }
+            else
+            {
+                lstCommands = this.GetReadCommand(_node);
+            }
+
+            return lstCommands;
+        }
+
+        /// <summary>
+        /// Copies the four panel strings, in the order text, installation, owner, phone, onto the
+        /// first network in the database.
+        /// </summary>
+        public bool SetCommand(List<EvolutionProtocolDomain.Interfaces.ICommandData> _lstReaded)
+        {
+            bool result = true;
+
+            if (EvolutionData.ModelClass.EntityModel.InitModel())
+            {
+                EvolutionData.Services.NetworkService.NetworkService networkService = new EvolutionData.Services.NetworkService.NetworkService();
+                Network network = null;
+
+                List<Network> networks = networkService.GetNetworkCollection();
+
+                // With no networks, network stays null and any panel string answer then makes the
+                // assignments below throw.
+                if (networks != null && networks.Count > 0)
+                {
+                    network = networks[0];
+                }
+
+                List<EvolutionProtocolDomain.Interfaces.ICommandData> panelStrings =
+                    _lstReaded.FindAll(x => x.GetQueryType() == EvolutionProtocolDomain.QueryType.QRY_PANEL_STRINGS);
+
+                foreach (EvolutionProtocolDomain.Commands.PanelStrings ps in panelStrings)
+                {
+                    List<string> panelStringsData = ps.GetResponseData();
+                    network.panelText = panelStringsData[0];
+                    network.installation = panelStringsData[1];
+                    network.owner = panelStringsData[2];
+                    network.contactPhone = panelStringsData[3];
+
+                    // The save happens once per answer, and a failure only clears the result;
+                    // later answers are still processed.
+                    try
+                    {
+                        networkService.UpdateNetwork(network);
+                    }
+                    catch (Exception )
+                    {
+                        result = false;
+                    }
+                }
+            }
+            else
+            {
+                result = false;
+            }
+
+            return result;
+
+            
+        }
+        #endregion
+
+        /// <summary>
+        /// Builds one write command per network in the database; the node passed in is replaced by
+        /// each network's panelId.
+        /// </summary>
+        private List<EvolutionProtocolDomain.Interfaces.ICommandData> GetWriteCommand(byte _node)
+        {
+            List<EvolutionProtocolDomain.Interfaces.ICommandData> lstCommands = new List<EvolutionProtocolDomain.Interfaces.ICommandData>();
+            
+            EvolutionData.ModelClass.EntityModel.InitModel(new EvolutionMapper.Properties.Settings().connection);
+            EvolutionData.Services.NetworkService.NetworkService networkService = new EvolutionData.Services.NetworkService.NetworkService();
+
+            List<EvolutionData.Model.Network> networkList = networkService.GetNetworkCollection();
+
+            foreach (Network network in networkList)
+            {
+                EvolutionProtocolDomain.Commands.PanelStrings panelStringCommand = new EvolutionProtocolDomain.Commands.PanelStrings(
+                    _node,
+                    true,
+                    network.panelText,
+                    network.installation,
+                    network.owner,
+                    network.contactPhone
+                );
+
+                // The cast to byte keeps only the low eight bits of panelId.
+                panelStringCommand.Node = (byte)network.panelId;
+
+                lstCommands.Add(panelStringCommand);
+            }
+            
+
+            return lstCommands;
+        }
+
+        private List<EvolutionProtocolDomain.Interfaces.ICommandData> GetReadCommand(byte _node)
+        {
+            List<EvolutionProtocolDomain.Interfaces.ICommandData> lstCommands = new List<EvolutionProtocolDomain.Interfaces.ICommandData>();
+            // A read request carries empty strings; the panel fills them in its answer.
+            EvolutionProtocolDomain.Commands.PanelStrings panelStringCommand = new EvolutionProtocolDomain.Commands.PanelStrings(
+                _node,
+                false,
+                string.Empty,
+                string.Empty,
+                string.Empty,
+                string.Empty
+            );
+
+            lstCommands.Add(panelStringCommand);
+            return lstCommands;
+        }
+
+        private List<byte> InitZoneModes(byte _operationMode, int _length)
+        {
+            List<byte> lstModes = new List<byte>();
+
+            for (int i = 0; i < _length; i++)
+            {
+                lstModes.Add(_operationMode);
+            }
+
+            return lstModes;
+        }
+    }
+}

@@ -1,0 +1,203 @@
+#pragma warning disable CS1591
+
+namespace WpfCustomControls.ElementOptions {
+    
+    
+    /// <summary>
+    /// DynamicElementsOption
+    /// </summary>
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
+    public class DynamicElementsOption : System.Windows.Controls.UserControl, System.ComponentModel.INotifyPropertyChanged, System.Windows.Markup.IComponentConnector {
+        
+        
+        #line 26 "..\..\..\ElementOptions\DynamicElementsOption.xaml"
+        internal System.Windows.Controls.Grid Main;
+        
+        #line default
+        #line hidden
+        
+        
+        #line 29 "..\..\..\ElementOptions\DynamicElementsOption.xaml"
+        internal System.Windows.Controls.Label lblTitle;
+        
+        #line default
+        #line hidden
+        
+        
+        #line 30 "..\..\..\ElementOptions\DynamicElementsOption.xaml"
+        internal System.Windows.Controls.StackPanel lstElements;
+        
+        #line default
+        #line hidden
+        
+        private bool _contentLoaded;
+        
+        /// <summary>
+        /// Property notifier Event
+        /// </summary>
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+        
+        #region Properties
+        /// <summary>
+        /// Title
+        /// </summary>
+        public string ControlTitle
+        {
+            get
+            {
+                return _ControlTitle;
+            }
+            set
+            {
+                if (value != null)
+                {
+                    _ControlTitle = value;
+                    OnChangeProperty("ControlTitle");
+                }
+            }
+        }
+        /// <summary>
+        /// Neither constructor sets ControlTitle, so it keeps this text until assigned.
+        /// </summary>
+        private string _ControlTitle = "No Title:";
+
+        /// <summary>
+        /// descriptors collection shown by the control
+        /// </summary>
+        private ElementOptionCollection _descriptors;
+        #endregion
+
+        #region Constructors
+        /// <summary>
+        /// Main constructor
+        /// </summary>
+        public DynamicElementsOption()
+        {
+            this.InitializeComponent();
+        }
+
+        /// <summary>
+        /// Main constructor
+        /// </summary>
+        public DynamicElementsOption(ElementOptionCollection _descriptors)
+        {
+            // Must precede SetDescriptors, since lstElements is only assigned by Connect during
+            // loading.
+            this.InitializeComponent();
+
+            this.SetDescriptors(_descriptors);
+        }
+        #endregion
+
+        #region Public
+        /// <summary>
+        /// sets the descriptors collection on StackPanel
+        /// </summary>
+        /// <param name="_descriptorsCollectionParam"></param>
+        public void SetDescriptors(ElementOptionCollection _descriptorsCollectionParam)
+        {
+            // A null collection or null Children is ignored: nothing is added and any earlier
+            // descriptors stay.
+            if (_descriptorsCollectionParam != null && _descriptorsCollectionParam.Children != null)
+            {
+                _descriptors = _descriptorsCollectionParam;
+                // One control per descriptor, in Children order, appended after any controls
+                // already in the stack; nothing is removed, so each call adds to what is there.
+                _descriptors.Children.ForEach(x => this.lstElements.Children.Add(CreateDescriptorControl(x)));
+                // Forces measure and arrange now, so sizes are current when the method returns.
+                this.lstElements.UpdateLayout();
+            }
+        }
+        #endregion
+
+
+        #region Privates
+        /// <summary>
+        /// create a specific control depending number of elmente values in ElementDescriptor.Values collection
+        /// </summary>
+        /// <param name="_descriptorParam"></param>
+        /// <returns></returns>
+        private System.Windows.Controls.UserControl CreateDescriptorControl(ElementOptionDescriptor _descriptorParam)
+        {
+            // Values.Count picks the control: 1 gives a checkbox, 2 an option button, anything
+            // else (0, 3 or more) a drop-down. A null Values throws NullReferenceException.
+            System.Windows.Controls.UserControl _controlReturn = null;
+
+            if (_descriptorParam.Values.Count == 1)
+            {
+                // Only the name is passed, with false for the checked flag; the single value and
+                // ValueSelected are not handed on.
+                WpfCustomControls.Checkbox.DynamicCheckBox _CheckBox = new WpfCustomControls.Checkbox.DynamicCheckBox(_descriptorParam.DescriptorName, false);
+                _controlReturn = _CheckBox;
+            } else if (_descriptorParam.Values.Count == 2)
+            {
+                // A count of exactly 2 guarantees the indexes 0 and 1 that DynamicOptionButton
+                // reads.
+                WpfCustomControls.OptionButton.DynamicOptionButton _oButton = new WpfCustomControls.OptionButton.DynamicOptionButton(_descriptorParam.DescriptorName, 
+                                                                                            _descriptorParam.Values, _descriptorParam.ValueSelected);
+                _controlReturn = _oButton;
+            }
+            else
+            {
+                // Zero values also land here, giving an empty list in which SetSelectedElement
+                // selects nothing.
+                WpfCustomControls.DropDownList.DynamicDropDownList _dDropDown = new WpfCustomControls.DropDownList.DynamicDropDownList(_descriptorParam.DescriptorName, 
+                                                                                            _descriptorParam.Values, _descriptorParam.ValueSelected);
+                _controlReturn = _dDropDown;
+            }
+            return _controlReturn;
+        }
+
+        /// <summary>
+        /// when there is a change, sends a notification
+        /// </summary>
+        /// <param name="pStrName"></param>
+        private void OnChangeProperty(string pStrName)
+        {
+            if (PropertyChanged != null)
+                PropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(pStrName));
+        }
+        #endregion
+
+
+        /// <summary>
+        /// InitializeComponent
+        /// </summary>
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public void InitializeComponent() {
+            if (_contentLoaded) {
+                return;
+            }
+            _contentLoaded = true;
+            System.Uri resourceLocater = new System.Uri("/WpfCustomControls;component/elementoptions/dynamicelementsoption.xaml", System.UriKind.Relative);
+            
+            #line 1 "..\..\..\ElementOptions\DynamicElementsOption.xaml"
+            System.Windows.Application.LoadComponent(this, resourceLocater);
+            
+            #line default
+            #line hidden
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
+        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
+            // Ids follow the markup: 1 the grid, 2 the title label, 3 the stack panel.
+            switch (connectionId)
+            {
+            case 1:
+            this.Main = ((System.Windows.Controls.Grid)(target));
+            return;
+            case 2:
+            this.lblTitle = ((System.Windows.Controls.Label)(target));
+            return;
+            case 3:
+            this.lstElements = ((System.Windows.Controls.StackPanel)(target));
+            return;
+            }
+            // Reached only for an id none of the cases handles.
+            this._contentLoaded = true;
+        }
+    }
+}
+
+#pragma warning restore CS1591

@@ -1,6 +1,4 @@
-using EvolutionProtocolDomain.Constants;
 using EvolutionProtocolDomain.Interfaces;
-using EvolutionProtocolDomain.Enums;
 using System.Collections.Generic;
 using System;
 using HelloEvolutionDriver.Transaction;

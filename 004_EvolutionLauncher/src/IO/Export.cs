@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using EvolutionProtocolDomain.Interfaces;
 
-using EvolutionMapper.System;
 using EvolutionMapper.Zones;
 using EvolutionMapper.LocalDevice;
 using EvolutionMapper.Devices;

@@ -6,7 +6,6 @@ using EvolutionProtocolDomain.Interfaces;
 
 using EvolutionData.ModelClass;
 
-using EvolutionMapper.System;
 using EvolutionMapper.Zones;
 using EvolutionMapper.LocalDevice;
 using EvolutionMapper.Devices;

@@ -8,7 +8,6 @@ namespace EvolutionMapper.Devices
     using EvolutionProtocolDomain.Commands;
     using EvolutionProtocolDomain.Entities;
 
-    using EvTypes = EvolutionProtocolDomain.Types;
     using EvCommands = EvolutionProtocolDomain.Commands;
     using EvServices = EvolutionData.Services;
     using EvModel = EvolutionData.Model;

@@ -4,7 +4,6 @@ namespace EvolutionMapper.LocalDevice
     using System.Collections.Generic;
     using EvolutionMapper.Interfaces;
 
-    using EvTypes = EvolutionProtocolDomain.Types;
     using EvCommands = EvolutionProtocolDomain.Commands;
     using EvServices = EvolutionData.Services;
     using EvModel = EvolutionData.Model;

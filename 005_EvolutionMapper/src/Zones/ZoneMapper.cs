@@ -6,7 +6,6 @@ namespace EvolutionMapper.Zones
     using EvolutionMapper.Panel;
     using EvolutionMapper.Interfaces;
 
-    using EvTypes = EvolutionProtocolDomain.Types;
     using EvCommands = EvolutionProtocolDomain.Commands;
     using EvServices = EvolutionData.Services;
     using EvModel = EvolutionData.Model;

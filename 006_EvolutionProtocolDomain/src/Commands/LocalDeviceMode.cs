@@ -117,13 +117,13 @@ namespace EvolutionProtocolDomain.Commands
         /// Takes the response as byte pairs (input mode, output mode) from index 0; an odd length
         /// reads past the end on the last pair.
         /// </summary>
-        public List<WorkingMode> GetResponseData()
+        public List<CommandResults.WorkingMode> GetResponseData()
         {
-            List<WorkingMode> modes = new List<WorkingMode>();
+            List<CommandResults.WorkingMode> modes = new List<CommandResults.WorkingMode>();
 
             int i = 0;
             while (i < this.Frame.Response.Length)
-                modes.Add(new WorkingMode { InputMode = Frame.Response[i++], OutputMode = Frame.Response[i++] }); 
+                modes.Add(new CommandResults.WorkingMode { InputMode = Frame.Response[i++], OutputMode = Frame.Response[i++] }); 
 
             return modes;
         }

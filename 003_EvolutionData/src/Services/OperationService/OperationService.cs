@@ -107,7 +107,7 @@ namespace EvolutionData.Services.OperationService
 
                     // Marks each cause as deleted through its entry state; the rows go on the next
                     // save.
-                    causes.ForEach(x => EntityModel.entities.Entry(x).State = System.Data.EntityState.Deleted);
+                    causes.ForEach(x => EntityModel.entities.Entry(x).State = System.Data.Entity.EntityState.Deleted);
                 }
             }
             catch (Exception)

@@ -7,7 +7,6 @@ namespace EvolutionData.Services.PointService
     using System.Linq;
     using Model;
     using ModelClass;
-    using UtilityClasses;
 
     #endregion
 

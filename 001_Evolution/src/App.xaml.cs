@@ -1,6 +1,5 @@
 using System.Windows;
 using Evolution.ApplicationLayer.Culture;
-using Evolution.ApplicationLayer.PersistentData.Forms;
 
 namespace Evolution
 {

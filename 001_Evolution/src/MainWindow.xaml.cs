@@ -7,7 +7,6 @@ using System.Reflection;
 using Evolution.ViewModel.Screens;
 using WpfCustomControls.Buttons;
 using Evolution.View.Class;
-using Evolution.ApplicationLayer.PersistentData.Forms;
 using Evolution.ApplicationLayer.Culture;
 
 namespace Evolution

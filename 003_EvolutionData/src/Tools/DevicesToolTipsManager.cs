@@ -174,7 +174,7 @@ namespace EvolutionData.Tools
                 XmlSerializer reader = new XmlSerializer(typeof(DevicesToolTips));
                 // The path is relative to the process working directory, not to the assembly
                 // location.
-                using (StreamReader file = new StreamReader(@".\Resource\Documents\DevicesToolTips.xml"))
+                using (StreamReader file = new StreamReader(@"./Resource/Documents/DevicesToolTips.xml"))
                 {
                     deviceToolTips = (DevicesToolTips)reader.Deserialize(file);
                 }

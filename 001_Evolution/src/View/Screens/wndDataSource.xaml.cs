@@ -105,9 +105,8 @@ namespace Evolution.View.Screens
             this.lstAvailableFiles.UpdateLayout();
             if (this.lstAvailableFiles.Items.Count > 0)
             {
-                // List entries carry the ".db" extension while CurrentDB holds the bare name, so
-                // the suffix is added to match.
-                this.lstAvailableFiles.SelectedItem = this.modelVM.CurrentDB + ".db";
+                // List entries and CurrentDB are both bare names.
+                this.lstAvailableFiles.SelectedItem = this.modelVM.CurrentDB;
             }
         }
 

@@ -71,7 +71,8 @@ namespace Evolution.ViewModel.Screens
         private void InitFileNames()
         {
             CurrentDB = Manager.GetCurrentName();
-            FileNames = new ObservableCollection<string>();
+            // Refresh refills the list the window is bound to.
+            FileNames = FileNames ?? new ObservableCollection<string>();
 
             Manager.GetRepositoryNames().ForEach(x => 
             {

@@ -88,6 +88,11 @@ namespace Evolution.Tests
             var localBack = CauseTypeFactory.CreateCauseEffectEntityByFrame(ELEMENTSOURCE.LOCAL, local.GetCauseEffectBytes()).GetDataOutput();
             Assert.Equal((2, 3), (localBack.entityId, localBack.lastId));
 
+            var device = CauseTypeFactory.CreateCauseEffectEntity(ELEMENTSOURCE.DEVICE, 70, null, 2, 1);
+            Assert.Equal(new byte[] { 1, 1, 70, 0x20 }, device.GetCauseEffectBytes());
+            var deviceBack = CauseTypeFactory.CreateCauseEffectEntityByFrame(ELEMENTSOURCE.DEVICE, device.GetCauseEffectBytes()).GetDataOutput();
+            Assert.Equal((70, 2), (deviceBack.entityId, deviceBack.port));
+
             Assert.Null(CauseTypeFactory.CreateCauseEffectEntityByFrame(9, new byte[4]));
         }
     }

@@ -55,20 +55,10 @@ namespace EvolutionLauncher.IO
                 
                     // Only the controller's result decides the outcome here; no reply data is read
                     // back from the commands.
+                    // Every command answered: the export succeeded.
                     if (controller.ExecuteAllCommands())
                     {
                         Notify("Checking Response");
-                        // linkChecked stays empty, so when the commands succeed this branch always
-                        // sets the result to false and adds no message.
-                        String linkChecked = String.Empty;
-                        if (String.IsNullOrEmpty(linkChecked))
-                        {
-                            result = false;
-                        }
-                        else
-                        {
-                            this.Messages.Add(linkChecked);
-                        }
                     }
                     else
                     {

@@ -40,8 +40,8 @@ namespace EvolutionLauncher.IO
             try
             {
                 Controller controller = new Controller(this.VID,this.PID,commandsList);
-                // When ExecuteAllCommands returns false no message is added and result stays true;
-                // only an exception or an empty reply reports failure.
+                // A failed run, an exception or an empty reply reports failure; a failed run hands
+                // on the controller's messages, as Import does.
                 if (controller.ExecuteAllCommands())
                 {
                     Notify("Checking Response");
@@ -56,6 +56,11 @@ namespace EvolutionLauncher.IO
                     {
                         this.Messages.Add(String.Format("The response was: {0}",linkChecked));
                     }
+                }
+                else
+                {
+                    result = false;
+                    this.Messages.AddRange(controller.Messages);
                 }
             }
             catch (Exception ex)

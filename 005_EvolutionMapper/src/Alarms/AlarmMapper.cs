@@ -278,7 +278,7 @@ namespace EvolutionMapper.Alarms
                     effectObj.deviceType = actualEffect.CauseEffectType == 1 ? (byte)6 : actualEffect.CauseEffectType;
 
                     //Here obtains the idcausecatalog
-                    effectObj.idCauseEffectCatalog = operService.GetCauseEffectCatalogId(efectdata.causeEffectValue, actualEffect.CauseEffectType, (byte)2);
+                    effectObj.idCauseEffectCatalog = operService.GetCauseEffectCatalogId(efectdata.causeEffectValue, effectObj.deviceType, (byte)2);
 
                     Operation obj = new Operation();
 
@@ -313,7 +313,7 @@ namespace EvolutionMapper.Alarms
                         co.deviceType = cause.CauseEffectType == 1 ? (byte)5 : cause.CauseEffectType;
 
                         //Here obtains the idcausecatalog
-                        co.idCauseEffectCatalog = operService.GetCauseEffectCatalogId(causedata.causeEffectValue, cause.CauseEffectType, 1);
+                        co.idCauseEffectCatalog = operService.GetCauseEffectCatalogId(causedata.causeEffectValue, co.deviceType, 1);
 
 
                         // Duplicate causes with the same device, type and catalog entry are saved

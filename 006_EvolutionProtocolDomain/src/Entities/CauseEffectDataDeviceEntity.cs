@@ -69,8 +69,8 @@ namespace EvolutionProtocolDomain.Entities
         }
 
         /// <summary>
-        /// Reading keeps only the low 6 bits of the id (0x3F), so ids above 63 do not survive a
-        /// round trip. Port is always non-null after parsing, 0 when absent.
+        /// The id is the low 12 bits, below the port, as GetCauseEffectBytes writes it. Port is
+        /// always non-null after parsing, 0 when absent.
         /// </summary>
         public override void SetCauseEffectDataEntity(byte[] frame)
         {
@@ -78,7 +78,7 @@ namespace EvolutionProtocolDomain.Entities
             Loop = frame[1];
             var value = BitConverter.ToUInt16(new[] {frame[2], frame[3]}, 0);
             Port = (ushort)(value >> 12);
-            DeviceId = (short)(value & 0x3F);
+            DeviceId = (short)(value & 0x0FFF);
         }
 
         private BitArray ByteToBitArray(byte byteToTransform)

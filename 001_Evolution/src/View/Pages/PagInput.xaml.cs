@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Evolution.ViewModel.Screens;
 using Evolution.View.Screens;
-using Evolution.View.UserControls;
 using Evolution.ApplicationLayer.Culture;
 
 

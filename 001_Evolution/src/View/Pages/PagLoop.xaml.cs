@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Evolution.ViewModel.Screens;
 using Evolution.View.Screens;
-using Evolution.ApplicationLayer.BusinessLogic;
 using Evolution.ApplicationLayer.Culture;
 
 namespace Evolution.View.Pages

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using Evolution.ViewModel.Screens;
 using Evolution.View.Screens;
 using Evolution.ApplicationLayer.Culture;
-using Evolution.ApplicationLayer.Util;
 
 namespace Evolution.View.Pages
 {

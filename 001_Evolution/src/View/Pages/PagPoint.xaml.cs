@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Evolution.ViewModel.Screens;
 using Evolution.View.Screens;
-using Evolution.View.UserControls;
 using Evolution.ApplicationLayer.Culture;
 
 
@@ -60,6 +59,7 @@ namespace Evolution.View.Pages
                 ZoneViewModel zone = ViewModelSelected.AvailableZones.Where(x => x.Model.idZone == ViewModelSelected.Model.idZone).FirstOrDefault();
                 cmbZone.SelectedItem = zone;
             }
+            deoPredefinedValues.SetDescriptors(ViewModelSelected.PredefinedValues);
         }
 
         #endregion

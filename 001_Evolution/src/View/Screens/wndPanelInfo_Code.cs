@@ -224,7 +224,7 @@ namespace Evolution.View.Screens
         }
 
 		/// <summary>
-		/// Reopens the inventory at 160, the width declared in the XAML, but only for a loop. For
+		/// Reopens the inventory at 160 (the XAML starts it closed), but only for a loop. For
 		/// any other node the column stays closed and the unfold button stays visible.
 		/// </summary>
 		private void UnFoldInventoryPanel()

@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using Evolution.ViewModel.Class.Device;
 using WpfCustomControls.ElementOptions;
 using EvolutionData.Services.ZoneService;
 using EvolutionData.Model;

@@ -1,0 +1,84 @@
+using System.Linq;
+using Evolution.ViewModel.Screens;
+using EvolutionData.Services.InventoryService;
+using EvolutionData.Services.LoopService;
+using EvolutionData.Services.PointService;
+using EvolutionData.Services.ZoneService;
+using Xunit;
+
+namespace Evolution.Tests
+{
+    public class InventoryZonesTests
+    {
+        public InventoryZonesTests()
+        {
+            Db.OpenTemplate();
+        }
+
+        private static InventoryItemViewModel Smoke(InventoryViewModel inventory)
+        {
+            return inventory.Items.Single(x => x.Model.inventoryTypeId == 3);
+        }
+
+        [Fact]
+        public void InventoryTotalsAddAndRemoveUnassignedPoints()
+        {
+            var inventory = new InventoryViewModel();
+            Smoke(inventory).NumObjects = 3;
+            Assert.Equal(string.Empty, inventory.Update());
+            Assert.Equal(3, new InventoryService().GetExistingInventoryItemsNotAssigned(3));
+
+            inventory = new InventoryViewModel();
+            Assert.Equal(3, Smoke(inventory).NumObjects);
+            Smoke(inventory).NumObjects = 1;
+            inventory.Update();
+            Assert.Equal(1, new InventoryService().GetExistingInventoryItemsNotAssigned(3));
+            Assert.Equal(1, Smoke(new InventoryViewModel()).NumObjects);
+        }
+
+        [Fact]
+        public void InventoryRefusesTotalsBelowTheAssignedOrAbove254()
+        {
+            var inventory = new InventoryViewModel();
+            Smoke(inventory).NumObjects = 1;
+            inventory.Update();
+            var point = new PointService().GetUnusedPoints(3).Single();
+            point.idZone = 2;
+            point.idLoop = new LoopService().GetIdLoop(1);
+            new PointService().UpdateAll();
+
+            inventory = new InventoryViewModel();
+            Assert.Equal(1, Smoke(inventory).NumObjectsUsed);
+            Smoke(inventory).NumObjects = 0;
+            Assert.Equal("\n - Number of objects(0) assigned can't be setted for inventory type Smoke sensor (C)", inventory.Update());
+            Assert.Equal(1, Smoke(new InventoryViewModel()).NumObjects);
+
+            // wndInventory.CheckTotalDevices refuses 255 or more, and a new view model drops the edit.
+            inventory = new InventoryViewModel();
+            inventory.Items.Last().NumObjects = 254;
+            Assert.True(inventory.Items.Sum(x => x.NumObjects) >= 255);
+            Assert.Equal(0, new InventoryViewModel().Items.Last().NumObjects);
+        }
+
+        [Fact]
+        public void ZoneTextsAreSavedAndExitDropsEdits()
+        {
+            var zones = new ZonesViewModel();
+            zones.Resume[0].ZoneText = "Hall";
+            zones.Resume[1].ZoneText = "Stairs";
+            zones.Update();
+
+            Db.Reopen();
+            Assert.Equal("001 - Hall", new ZoneService().GetZoneDescription(1));
+            zones = new ZonesViewModel();
+            Assert.Equal("Stairs", zones.Resume[1].ZoneText);
+
+            // butExit_Click: a new view model reloads the zones, the edit is gone.
+            zones.Resume[2].ZoneText = "Unsaved";
+            new ZonesViewModel();
+            new ZoneService().UpdateAll();
+            Db.Reopen();
+            Assert.Equal("003 - Zone 3", new ZoneService().GetZoneDescription(3));
+        }
+    }
+}

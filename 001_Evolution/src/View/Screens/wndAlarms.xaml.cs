@@ -5,9 +5,9 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using WpfUserControlLib.ViewModel.List;
+using OperationMode = WpfUserControlLib.ViewModel.List.OperationMode;
 using WpfUserControlLib.List.Items;
 using EvolutionData.Model;
-using EvolutionData.Services.GenericService;
 using EvolutionData.ModelClass;
 using EvolutionData.Services.NetworkService;
 using EvolutionData.Services.OperationService;
@@ -16,7 +16,6 @@ using EvolutionData.Services.ZoneService;
 using EvolutionData.Services.OutputService;
 using EvolutionData.Services.InputService;
 using EvolutionData.Services.PointService;
-using WpfUserControlLib.Message;
 using WpfUserControlLib.Tree;
 using WpfUserControlLib.Domain.Enums;
 using Evolution.ApplicationLayer.Culture;
@@ -537,6 +536,7 @@ namespace Evolution.View.Screens
                 newOperation.dayTimer = operationToSave.Model.OperatorItem.DayTimer;
                 newOperation.nightTimer = operationToSave.Model.OperatorItem.NightTimer;
                 newOperation.operatorItem = (byte)operationToSave.Model.OperatorItem.LogicOperation;
+                newOperation.flagEffects = operationToSave.Model.OperatorItem.GetEffectFlagsNumericValue();
                 newOperation.id = 0;
                 EntityModel.entities.Operation.Add(newOperation);
             

@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using WpfUserControlLib.ViewModel.List;
 using WpfUserControlLib.Tree;
 using WpfUserControlLib.Domain;
-using WpfUserControlLib.ViewModel.RulesTree;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
-using WpfUserControlLib.Mapping;
 using EvolutionData.Services.OperationService;
 
 namespace Evolution.ViewModel.Screens

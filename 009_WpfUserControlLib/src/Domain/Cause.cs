@@ -1,0 +1,6 @@
+namespace WpfUserControlLib.Domain
+{
+    public class Cause : CauseEffectItem
+    {
+    }
+}

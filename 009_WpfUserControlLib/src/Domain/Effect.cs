@@ -1,0 +1,7 @@
+namespace WpfUserControlLib.Domain
+{
+    public class Effect : CauseEffectItem
+    {
+        public int InternalId { get; set; }
+    }
+}

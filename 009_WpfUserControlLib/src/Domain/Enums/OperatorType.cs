@@ -1,0 +1,11 @@
+namespace WpfUserControlLib.Domain.Enums
+{
+    /// <summary>
+    /// Stored as Operation.operatorItem.
+    /// </summary>
+    public enum OperatorType : byte
+    {
+        Or = 0,
+        And = 1
+    }
+}

@@ -3,6 +3,7 @@ using System.Collections;
 using System.IO;
 using System.Linq;
 using System.Resources;
+using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using Evolution.View.Class;
 using Xunit;
@@ -50,6 +51,24 @@ namespace Evolution.Tests
             Assert.Contains("elementoptions/dynamicelementsoption.baml", names);
             Assert.Contains("optionbutton/dynamicoptionbutton.baml", names);
             Assert.Contains("resources/img/defaulttraspicon.png", names);
+        }
+
+        [Fact]
+        public void EveryCaptionAViewLooksUpIsInBothOfItsDictionaries()
+        {
+            XNamespace x = "http://schemas.microsoft.com/winfx/2006/xaml";
+            string src = SourceFile("001_Evolution/src");
+            var views = Directory.GetFiles(src, "*.xaml", SearchOption.AllDirectories).Where(f => !f.Contains("Languages")).ToList();
+            foreach (var dictionary in Directory.GetFiles(Path.Combine(src, "Resources/Languages"), "*.xaml").Where(f => !f.EndsWith(".es.xaml")))
+            {
+                string name = Path.GetFileNameWithoutExtension(dictionary);
+                string view = File.ReadAllText(views.Single(f => Path.GetFileNameWithoutExtension(f) == name));
+                foreach (var file in new[] { dictionary, Path.ChangeExtension(dictionary, ".es.xaml") })
+                {
+                    var keys = XDocument.Load(file).Root.Elements().Select(e => (string)e.Attribute(x + "Key")).ToList();
+                    Assert.All(Regex.Matches(view, @"\{DynamicResource (\w+)\}").Select(m => m.Groups[1].Value), key => Assert.Contains(key, keys));
+                }
+            }
         }
     }
 }

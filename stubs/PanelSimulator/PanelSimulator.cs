@@ -38,10 +38,6 @@ namespace PanelSimulator
 
         public string PortName { get; private set; }
 
-        public byte LoopPollMode { get; private set; }
-
-        public int Resets { get; private set; }
-
         private static Table NewTable(int records, int size, int header, Func<byte[], int> start, Func<byte[], int> count)
         {
             var table = new Table { RecordSize = size, Records = new byte[records][], Header = header, Start = start, Count = count };
@@ -120,13 +116,9 @@ namespace PanelSimulator
                 {
                     records = Encoding.UTF8.GetBytes(Greeting);
                 }
-                else if (query == 0x19)
+                else if (query == 0x19 || query == 0x1B)
                 {
-                    LoopPollMode = data[1];
-                }
-                else if (query == 0x1B)
-                {
-                    Resets++;
+                    // Loop poll mode and reset: acknowledged, nothing is kept.
                 }
                 else if (query == 0x1C)
                 {
@@ -136,19 +128,16 @@ namespace PanelSimulator
                 else if (table != null)
                 {
                     int start = table.Start(data), count = table.Count(data);
-                    if (!set)
-                    {
-                        records = new byte[count * table.RecordSize];
-                    }
+                    records = set ? records : new byte[count * table.RecordSize];
                     for (int i = 0; i < count; i++)
                     {
-                        if (set && table.Header + (i + 1) * table.RecordSize <= data.Length)
-                        {
-                            Array.Copy(data, table.Header + i * table.RecordSize, table.Records[start + i], 0, table.RecordSize);
-                        }
-                        else if (!set)
+                        if (!set)
                         {
                             table.Records[start + i].CopyTo(records, i * table.RecordSize);
+                        }
+                        else if (table.Header + (i + 1) * table.RecordSize <= data.Length)
+                        {
+                            Array.Copy(data, table.Header + i * table.RecordSize, table.Records[start + i], 0, table.RecordSize);
                         }
                     }
                 }

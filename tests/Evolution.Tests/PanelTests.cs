@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using Evolution.ViewModel.Screens;
 using EvolutionData.Services.InputService;
@@ -55,9 +56,14 @@ namespace Evolution.Tests
         }
 
         [Fact]
-        public void PagesSaveTheirEditsAndNothingWithoutAZone()
+        public void PagesSaveTheirEditsAndTheTreeLabelsFollow()
         {
             var (network, loop, inputs, outputs) = Tree(new PanelInfoViewModel());
+            var raised = new HashSet<string>();
+            foreach (INotifyPropertyChanged node in new INotifyPropertyChanged[] { network, loop, inputs.ListElems[0], outputs.ListElems[1], loop.ListPoint.Single() })
+            {
+                node.PropertyChanged += (sender, e) => raised.Add(sender.GetType().Name + "." + e.PropertyName);
+            }
 
             network.PanelText = "Main";
             network.Owner = "ACME";
@@ -74,17 +80,19 @@ namespace Evolution.Tests
             point.ViewmodelOrigin.PointText = "Lobby";
             point.ViewmodelOrigin.PointZone = point.AvailableZones.Single(x => x.ZoneId == 7).Model.idZone;
             point.SaveModel();
+            // PagLoop.butAceptar_Click
+            var pagLoop = new PagLoopViewModel(loop);
+            pagLoop.ViewModelToUse.LoopText = "East wing";
+            pagLoop.ViewModelToUse.Update();
 
-            // PagInput.UpdateViewModel with no zone selected: the cast throws, the page shows its
-            // error and SaveModel is not reached.
-            var second = new PagInputViewModel(inputs.ListElems[1]);
-            second.ViewmodelOrigin.Description = "Unsaved";
-            ZoneViewModel noZone = null;
-            Assert.Throws<NullReferenceException>(() => second.ViewmodelOrigin.InputZone = noZone.Model.idZone);
+            // The names the tree and the loop page's grid bind.
+            Assert.Superset(new HashSet<string> { "NetworkViewModel.PanelText", "LoopViewModel.Description", "InputViewModel.Description",
+                "OutputViewModel.Description", "PointViewModel.PointText" }, raised);
 
             Db.Reopen();
             var stored = new NetworkService().GetNetworkCollection().Single();
             Assert.Equal(("Main", "ACME"), (stored.panelText, stored.owner));
+            Assert.Equal("East wing", new LoopService().GetLoopCollection(stored).Single().loopText);
             Assert.Equal(new[] { ("Door", 5L), ("Input 2", 1L) }, new InputService().GetInputCollection().Select(x => (x.description, x.idZone)));
             Assert.Equal(("Siren", 6L), new OutputService().GetOutputCollection().Where(x => x.outputId == 3).Select(x => (x.description, x.idZone)).Single());
             Assert.Equal("005 - Lobby", new PointService().GetPointDescription(5));

@@ -88,16 +88,15 @@ namespace Evolution.View.Pages
 
         private void UpdateViewModel()
         {
+            ViewModelSelected.ViewModelToUse.LoopText = txtLoopText.Text;
         }
 
-        /// <summary>
-        /// UpdateViewModel is empty and no save is called, so this only shows the success message.
-        /// </summary>
         private void butAceptar_Click(object sender, RoutedEventArgs e)
         {
             try
             {
                 UpdateViewModel();
+                ViewModelSelected.ViewModelToUse.Update();
                 wndMessage mesgBox = new wndMessage("The params point has been updated correctly.");
                 mesgBox.ShowDialog();
 

@@ -57,8 +57,25 @@ namespace Evolution.View.Screens
 		
 		#region Methods
 
+		/// <summary>
+		/// Deletes a selected point as PagLoop's Delete button does; other nodes have no delete.
+		/// </summary>
 		private void DeleteCurrentNode(object _sender)
         {
+			PointViewModel pointSelected = ((TreeView)_sender).SelectedItem as PointViewModel;
+			if (pointSelected != null)
+			{
+				PanelInfoViewModel viewModel = (PanelInfoViewModel)this.DataContext;
+				LoopViewModel loopOfPoint = viewModel.BasicHierarchyCollection
+					.SelectMany(x => x.ListNetworkElem.OfType<LoopCollectionViewModel>())
+					.SelectMany(x => x.ListElems)
+					.First(x => x.ListPoint.Contains(pointSelected));
+
+				LoadInventory(loopOfPoint.GetType());
+				loopOfPoint.Inventory = viewModel.ElementsEditable;
+				new PagLoopViewModel(loopOfPoint).DeletePoint(pointSelected);
+				LoadInventory(loopOfPoint.GetType());
+			}
         }
 
 		/// <summary>

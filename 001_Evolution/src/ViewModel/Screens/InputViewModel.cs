@@ -35,8 +35,7 @@ namespace Evolution.ViewModel.Screens
                 if (this.InputModel.description != value)
                 {
                     this.InputModel.description = value;
-                    // Raises "description" in lower case, not the property name.
-                    this.RaisePropertyChanged("description");
+                    this.RaisePropertyChanged("Description");
                 }
             }
         }

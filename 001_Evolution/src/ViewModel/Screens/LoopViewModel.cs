@@ -66,8 +66,7 @@ namespace Evolution.ViewModel.Screens
                 {
                     _loopModel.loopId = value;
                     LoopText = "Loop " + Convert.ToString(_loopModel.loopId);
-                    // The notified names "loopId" and "loopText" differ in case from the property
-                    // names LoopId and LoopText.
+                    // The notified name "loopId" differs in case from the property name LoopId.
                     RaisePropertyChanged("loopId");
                 }
             }
@@ -84,7 +83,8 @@ namespace Evolution.ViewModel.Screens
                 if (_loopModel.loopText != value)
                 {
                     _loopModel.loopText = value;
-                    RaisePropertyChanged("loopText");
+                    RaisePropertyChanged("LoopText");
+                    RaisePropertyChanged("Description");
                 }
             }
         }

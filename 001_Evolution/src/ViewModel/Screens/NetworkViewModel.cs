@@ -47,8 +47,8 @@ namespace Evolution.ViewModel.Screens
             }
         }
         /// <summary>
-        /// panelId, panelText, installation, owner and contactPhone are notified with field names
-        /// in lower case, not with these property names.
+        /// panelId, installation, owner and contactPhone are notified with field names in lower
+        /// case, not with these property names.
         /// </summary>
         public byte PanelId
         {
@@ -76,7 +76,7 @@ namespace Evolution.ViewModel.Screens
                 if (NetworkModel.panelText != value)
                 {
                     NetworkModel.panelText = value;
-                    RaisePropertyChanged("panelText");
+                    RaisePropertyChanged("PanelText");
                 }
             }
         }

@@ -37,8 +37,7 @@ namespace Evolution.ViewModel.Screens
                 if (this.OutputModel.description != value)
                 {
                     this.OutputModel.description = value;
-                    // Raises "description" in lower case, not the property name.
-                    this.RaisePropertyChanged("description");
+                    this.RaisePropertyChanged("Description");
                 }             
             }
         }

@@ -66,7 +66,7 @@ namespace Evolution.ViewModel.Screens
                 if (PointModel.pointText != value)
                 {
                     PointModel.pointText = value;
-                    RaisePropertyChanged("pointText");
+                    RaisePropertyChanged("PointText");
                 }
             }
         }

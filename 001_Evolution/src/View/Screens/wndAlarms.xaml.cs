@@ -640,9 +640,8 @@ namespace Evolution.View.Screens
             {
                 foreach (var pointCauseText in pointCauses)
                 {
-                    // For point causes the port checked here is taken from LastId, while the
-                    // effect check above uses Port.
-                    int port = Convert.ToInt32(pointCauseText.LastId);
+                    // The cause's Port, as for the effect above and in the mapper.
+                    int port = Convert.ToInt32(pointCauseText.Model.Port);
                     byte pointId = Convert.ToByte(pointCauseText.Model.Id);
                     string pointTypeDescription = new PointService().GetPoint(pointId).PointType.description;
                     if (!DeviceToolTipManager.ExistPort(pointTypeDescription, true) && port != 0)

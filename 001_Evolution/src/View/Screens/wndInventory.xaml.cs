@@ -119,12 +119,17 @@ namespace Evolution.View.Screens
                     return;
                 }
 
-                // The returned text is not shown; only exceptions reach the user.
+                // The returned text tells why items were refused; it is shown after the reload.
                 string changesResult = inventory.Update();
 
                 // Reloading after the update shows the stored values rather than the edited copy.
                 this.DataContext = new InventoryViewModel();
                 inventory = null;
+                if (!string.IsNullOrEmpty(changesResult))
+                {
+                    wndMessage refusedMessage = new wndMessage(changesResult);
+                    refusedMessage.ShowDialog();
+                }
             }
             catch(Exception except)
             {

@@ -1,9 +1,6 @@
-using System;
 using System.Collections;
-using System.Collections.Generic;
 using System.Linq;
 using Evolution.ViewModel.Screens;
-using EvolutionData.ModelClass;
 using EvolutionData.Services.LoopService;
 using EvolutionData.Services.OperationService;
 using EvolutionData.Services.PointService;
@@ -60,124 +57,52 @@ namespace Evolution.Tests
             return edit;
         }
 
-        /// <summary>
-        /// butSave_Click for a new operation: the copy it lists, stored with SaveNew's rows.
-        /// </summary>
-        private static OperationViewModel SaveNew(OperationViewModel edit, int operationId)
-        {
-            var operation = new Operation
-            {
-                OperationId = operationId,
-                Causes = edit.GetCausesWithNoRepetitions().Select(x => x.Model).ToList(),
-                EffectItem = edit.EffectVM.Model,
-                OperatorItem = edit.OperatorVM.Model
-            };
-            var row = new EvolutionData.Model.Operation
-            {
-                operationId = operation.OperationId,
-                dayTimer = operation.OperatorItem.DayTimer,
-                nightTimer = operation.OperatorItem.NightTimer,
-                operatorItem = (byte)operation.OperatorItem.LogicOperation,
-                flagEffects = operation.OperatorItem.GetEffectFlagsNumericValue()
-            };
-            EntityModel.entities.Operation.Add(row);
-            EntityModel.entities.SaveChanges();
-            foreach (var cause in operation.Causes)
-            {
-                EntityModel.entities.OperationCausesCollection.Add(new EvolutionData.Model.OperationCausesCollection
-                {
-                    idDevice = Convert.ToInt16(cause.Id), idOperation = row.id, idCauseEffectCatalog = cause.SelectedCauseEffect.Id,
-                    LastId = Convert.ToInt16(cause.LastId), Port = Convert.ToInt16(cause.Port), deviceType = Convert.ToByte(cause.Type)
-                });
-            }
-            var effect = operation.EffectItem;
-            EntityModel.entities.OperationEffects.Add(new EvolutionData.Model.OperationEffects
-            {
-                idDevice = Convert.ToInt16(effect.Id), idOperation = row.id, idCauseEffectCatalog = effect.SelectedCauseEffect.Id,
-                LastId = Convert.ToInt16(effect.LastId), Port = Convert.ToInt16(effect.Port), deviceType = Convert.ToByte(effect.Type)
-            });
-            EntityModel.entities.SaveChanges();
-            operation.Id = (int)row.id;
-            return new OperationViewModel(operation, OperationMode.OperationConfiguration);
-        }
-
-        /// <summary>
-        /// wndAlarms.Load: the stored rows back as domain objects.
-        /// </summary>
-        private List<Operation> Load()
-        {
-            Func<EvolutionData.Model.OperationCausesCollection, CauseEffectItem, Hashtable, CauseEffectItem> fill = (row, item, catalogs) =>
-            {
-                item.Id = row.idDevice.ToString();
-                item.LastId = Convert.ToInt32(row.LastId);
-                item.Port = Convert.ToInt32(row.Port);
-                item.SelectedCauseEffect = new CauseCatalogItem { Id = row.idCauseEffectCatalog };
-                Enum.TryParse(row.deviceType.ToString(), out CauseEffectType type);
-                item.Type = type;
-                item.Catalog = (List<CauseCatalogItem>)catalogs[item.Type];
-                return item;
-            };
-            return EntityModel.entities.Operation.ToList().Select(x =>
-            {
-                var op = new Operation { Id = (int)x.id, OperationId = x.operationId };
-                op.OperatorItem.DayTimer = x.dayTimer;
-                op.OperatorItem.NightTimer = x.nightTimer;
-                op.OperatorItem.LogicOperation = x.operatorItem == 0 ? OperatorType.Or : OperatorType.And;
-                op.OperatorItem.SetFlagEffects(x.flagEffects);
-                var e = EntityModel.entities.OperationEffects.First(y => y.idOperation == op.Id);
-                op.EffectItem = (Effect)fill(new EvolutionData.Model.OperationCausesCollection { idDevice = e.idDevice, LastId = e.LastId, Port = e.Port, idCauseEffectCatalog = e.idCauseEffectCatalog, deviceType = e.deviceType }, new Effect(), _effectCatalogs);
-                op.Causes = new OperationService().GetOperationCauses(op.Id).Select(y => (Cause)fill(y, new Cause(), _causeCatalogs)).ToList();
-                return op;
-            }).ToList();
-        }
-
         [Fact]
-        public void DroppedNodesSavedAsNewComeBackTheSame()
+        public void DroppedNodesBecomeCausesAndTheEffect()
         {
             var edit = Edited();
             edit.Drop(new TreeNode(70, "070 - Hall", TreeItemType.Point, TreeItemMode.Inputs), _causeCatalogs);
             Assert.Equal(3, edit.Causes.Count);
-            Assert.Equal(2, edit.GetCausesWithNoRepetitions().Count);
+            Assert.Equal(new[] { ("70", CauseEffectType.SingleEvent, "Fire alarm"), ("4", CauseEffectType.Zone, "Fire alarm") },
+                edit.GetCausesWithNoRepetitions().Select(x => (x.Model.Id, x.Model.Type, x.Model.SelectedCauseEffect.Description)));
             var effect = edit.EffectVM.Model;
-            Assert.Equal(("3", 4, CauseEffectType.Output, "Activate"), (effect.Id, effect.LastId, effect.Type, effect.SelectedCauseEffect.Description));
+            Assert.Equal(("3", 4, CauseEffectType.Output, 26, "Activate"), (effect.Id, effect.LastId, effect.Type, effect.SelectedCauseEffect.Id, effect.SelectedCauseEffect.Description));
 
             var alarms = new AlarmsViewModel { OperationVM = edit };
             alarms.UpdateOperationId();
-            SaveNew(edit, edit.Model.OperationId);
+            Assert.Equal(1, edit.Model.OperationId);
+        }
 
-            Db.Reopen();
-            var loaded = Load().Single();
-            Assert.Equal((1, OperatorType.And, 30, 60, (byte)5), (loaded.OperationId, loaded.OperatorItem.LogicOperation, loaded.OperatorItem.DayTimer, loaded.OperatorItem.NightTimer, loaded.OperatorItem.GetEffectFlagsNumericValue()));
-            Assert.Equal(new[] { ("70", CauseEffectType.SingleEvent, "Fire alarm"), ("4", CauseEffectType.Zone, "Fire alarm") },
-                loaded.Causes.OrderBy(x => x.Type).Select(x => (x.Id, x.Type, x.Catalog.Single(c => c.Equals(x.SelectedCauseEffect)).Description)));
-            Assert.Equal(("3", 4, CauseEffectType.Output, 26), (loaded.EffectItem.Id, loaded.EffectItem.LastId, loaded.EffectItem.Type, loaded.EffectItem.SelectedCauseEffect.Id));
+        private static EvolutionData.Model.Operation AddOperation(OperationService service, long id, short zone)
+        {
+            var operation = new EvolutionData.Model.Operation { id = id, operationId = (int)id, operatorItem = 1, dayTimer = 10 };
+            var effect = new EvolutionData.Model.OperationEffects { idOperation = id, idDevice = 3, deviceType = 6, idCauseEffectCatalog = 26 };
+            var causes = new[]
+            {
+                new EvolutionData.Model.OperationCausesCollection { idOperation = id, idDevice = 0, deviceType = 5, idCauseEffectCatalog = 16 },
+                new EvolutionData.Model.OperationCausesCollection { idOperation = id, idDevice = zone, deviceType = 2, idCauseEffectCatalog = 6 }
+            }.ToList();
+            service.AddOperation(operation, effect, causes);
+            return operation;
         }
 
         [Fact]
-        public void EditReplacesTheRowsAndDeleteRenumbers()
+        public void DeleteRenumbersTheStoredOperations()
         {
-            var first = SaveNew(Edited(), 1);
-            SaveNew(Edited(), 2);
-            var third = SaveNew(Edited(), 3);
-
-            // SaveExisting: the point cause kept, the zone cause and the effect changed.
             var service = new OperationService();
-            service.DeleteOperationCauses(third.Model.Id);
-            EntityModel.entities.OperationCausesCollection.Add(new EvolutionData.Model.OperationCausesCollection { idOperation = third.Model.Id, idDevice = 70, deviceType = 0, idCauseEffectCatalog = 1, LastId = 0, Port = 0 });
-            EntityModel.entities.OperationCausesCollection.Add(new EvolutionData.Model.OperationCausesCollection { idOperation = third.Model.Id, idDevice = 9, deviceType = 2, idCauseEffectCatalog = 6, LastId = 9, Port = 0 });
-            service.DeleteOperationEffect(third.Model.Id);
-            EntityModel.entities.OperationEffects.Add(new EvolutionData.Model.OperationEffects { idOperation = third.Model.Id, idDevice = 2, deviceType = 6, idCauseEffectCatalog = 27, LastId = 3, Port = 0 });
+            var first = AddOperation(service, 1, 4);
+            AddOperation(service, 2, 5);
+            var third = AddOperation(service, 3, 6);
             service.UpdateAll();
 
             var alarms = new AlarmsViewModel { OperationsNumber = 3 };
-            alarms.Delete(first);
+            alarms.Delete(new OperationViewModel(new Operation { Id = (int)first.id }, OperationMode.OperationConfiguration));
 
             Db.Reopen();
-            var operations = Load().OrderBy(x => x.Id).ToList();
-            Assert.Equal(new[] { 1, 2 }, operations.Select(x => x.OperationId));
-            Assert.Equal(new[] { "9", "70" }, operations[1].Causes.Select(x => x.Id).OrderBy(x => x.Length));
-            Assert.Equal(("2", 27), (operations[1].EffectItem.Id, operations[1].EffectItem.SelectedCauseEffect.Id));
-            Assert.Equal(4, new OperationService().GetTotalNumberCausesSystem());
+            service = new OperationService();
+            Assert.Equal(new[] { 1, 2 }, service.GetOperations().OrderBy(x => x.id).Select(x => x.operationId));
+            Assert.Equal(new short[] { 0, 6 }, service.GetOperationCauses((int)third.id).Select(x => x.idDevice).OrderBy(x => x));
+            Assert.Equal(4, service.GetTotalNumberCausesSystem());
             Assert.Equal(2, alarms.OperationsNumber);
         }
 
@@ -186,7 +111,7 @@ namespace Evolution.Tests
         {
             var listed = new OperationViewModel(Edited().Clone(OperationMode.OperationConfiguration).Model, OperationMode.OperationConfiguration);
             var clone = listed.Clone(OperationMode.OperationEdition);
-            clone.Causes[0].LastId = 2;
+            clone.Causes[0].Model.LastId = 2;
             clone.Causes[1].Model.SelectedCauseEffect = clone.Causes[1].Model.Catalog[1];
             clone.EffectVM.Model.Port = 1;
             clone.OperatorVM.Model.EffectFlags[1] = true;

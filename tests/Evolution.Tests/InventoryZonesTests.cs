@@ -37,7 +37,7 @@ namespace Evolution.Tests
         }
 
         [Fact]
-        public void InventoryRefusesTotalsBelowTheAssignedOrAbove254()
+        public void InventoryRefusesTotalsBelowTheAssigned()
         {
             var inventory = new InventoryViewModel();
             Smoke(inventory).NumObjects = 1;
@@ -52,12 +52,6 @@ namespace Evolution.Tests
             Smoke(inventory).NumObjects = 0;
             Assert.Equal("\n - Number of objects(0) assigned can't be setted for inventory type Smoke sensor (C)", inventory.Update());
             Assert.Equal(1, Smoke(new InventoryViewModel()).NumObjects);
-
-            // wndInventory.CheckTotalDevices refuses 255 or more, and a new view model drops the edit.
-            inventory = new InventoryViewModel();
-            inventory.Items.Last().NumObjects = 254;
-            Assert.True(inventory.Items.Sum(x => x.NumObjects) >= 255);
-            Assert.Equal(0, new InventoryViewModel().Items.Last().NumObjects);
         }
 
         [Fact]

@@ -55,7 +55,6 @@ namespace EvolutionLauncher.IO
                 
                     // Only the controller's result decides the outcome here; no reply data is read
                     // back from the commands.
-                    // Every command answered: the export succeeded.
                     if (controller.ExecuteAllCommands())
                     {
                         Notify("Checking Response");

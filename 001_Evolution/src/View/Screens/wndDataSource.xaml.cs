@@ -117,8 +117,8 @@ namespace Evolution.View.Screens
             this.Cursor = Cursors.Wait;
             this.modelVM.SaveCurrentDataSource();
             this.RestoreButtonsState();
-            // This compares the bare name with list entries, so selection only changes if an entry
-            // without the extension exists; otherwise the previous selection is reopened below.
+            // List entries and CurrentDB are both bare names, so the saved name is selected and
+            // reopened below.
             if (this.lstAvailableFiles.Items.Contains(this.modelVM.CurrentDB))
             {
                 this.lstAvailableFiles.SelectedItem = this.modelVM.CurrentDB;

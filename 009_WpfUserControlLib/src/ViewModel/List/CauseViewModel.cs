@@ -9,11 +9,6 @@ namespace WpfUserControlLib.ViewModel.List
         public int LastId
         {
             get { return Model.LastId; }
-            set
-            {
-                Model.LastId = value;
-                NotifyPropertyChanged("LastId");
-            }
         }
 
         public CauseViewModel(Cause model)

@@ -37,9 +37,9 @@ namespace WpfUserControlLib.ViewModel.List
         {
             Model = operation;
             Mode = mode;
-            Causes = new ObservableCollection<CauseViewModel>((operation.Causes ?? new List<Cause>()).Select(x => new CauseViewModel(x)));
+            Causes = new ObservableCollection<CauseViewModel>(operation.Causes.Select(x => new CauseViewModel(x)));
             EffectVM = new EffectViewModel(operation.EffectItem);
-            OperatorVM = new OperatorViewModel(operation.OperatorItem ?? new Operator());
+            OperatorVM = new OperatorViewModel(operation.OperatorItem);
         }
 
         /// <summary>
@@ -91,7 +91,7 @@ namespace WpfUserControlLib.ViewModel.List
             item.ToolTipDescription = node.ToolTip;
             item.Type = type;
             item.LastId = type == CauseEffectType.Zone ? node.Id : (type == CauseEffectType.Input || type == CauseEffectType.Output ? node.Id + 1 : 0);
-            item.Catalog = (catalogs[type] as List<CauseCatalogItem>) ?? new List<CauseCatalogItem>();
+            item.Catalog = (List<CauseCatalogItem>)catalogs[type];
             item.SelectedCauseEffect = item.Catalog.FirstOrDefault();
 
             if (item is Effect)

@@ -117,9 +117,9 @@ namespace Evolution.Tests
             clone.OperatorVM.Model.EffectFlags[1] = true;
             clone.Drop(new TreeNode(0, "1 - Input 1", TreeItemType.Input, TreeItemMode.Inputs), _causeCatalogs);
 
-            Assert.Equal((0, 1, 2), (listed.Causes[0].LastId, listed.Causes[1].Model.SelectedCauseEffect.Id - 5, listed.Causes.Count));
+            Assert.Equal((0, 1, 2), (listed.Causes[0].Model.LastId, listed.Causes[1].Model.SelectedCauseEffect.Id - 5, listed.Causes.Count));
             Assert.Equal((0, (byte)5), (listed.EffectVM.Model.Port, listed.OperatorVM.Model.GetEffectFlagsNumericValue()));
-            Assert.Equal(("0", 1, CauseEffectType.Input), (clone.Causes[2].Model.Id, clone.Causes[2].LastId, clone.Causes[2].Model.Type));
+            Assert.Equal(("0", 1, CauseEffectType.Input), (clone.Causes[2].Model.Id, clone.Causes[2].Model.LastId, clone.Causes[2].Model.Type));
             Assert.Equal((byte)7, clone.OperatorVM.Model.GetEffectFlagsNumericValue());
         }
     }

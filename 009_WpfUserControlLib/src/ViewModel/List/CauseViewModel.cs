@@ -6,11 +6,6 @@ namespace WpfUserControlLib.ViewModel.List
     {
         public Cause Model { get; private set; }
 
-        public int LastId
-        {
-            get { return Model.LastId; }
-        }
-
         public CauseViewModel(Cause model)
         {
             Model = model;

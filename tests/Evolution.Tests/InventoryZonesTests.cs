@@ -23,7 +23,12 @@ namespace Evolution.Tests
         [Fact]
         public void InventoryTotalsAddAndRemoveUnassignedPoints()
         {
+            // An item with no active flag is left out, as an inactive one.
+            new InventoryService().GetInventoryByPointType(4).active = null;
+            new InventoryService().UpdateAll();
             var inventory = new InventoryViewModel();
+            Assert.DoesNotContain(inventory.Items, x => x.Model.inventoryTypeId == 4);
+
             Smoke(inventory).NumObjects = 3;
             Assert.Equal(string.Empty, inventory.Update());
             Assert.Equal(3, new InventoryService().GetExistingInventoryItemsNotAssigned(3));

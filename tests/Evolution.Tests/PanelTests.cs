@@ -65,6 +65,11 @@ namespace Evolution.Tests
                 node.PropertyChanged += (sender, e) => raised.Add(sender.GetType().Name + "." + e.PropertyName);
             }
 
+            // Ids typed and then taken back; the texts they rewrite are set again below.
+            loop.ListPoint.Single().PointId = 6;
+            loop.ListPoint.Single().PointId = 5;
+            loop.LoopId = 2;
+            loop.LoopId = 1;
             network.PanelText = "Main";
             network.Owner = "ACME";
             network.SaveModel();
@@ -87,7 +92,7 @@ namespace Evolution.Tests
 
             // The names the tree and the loop page's grid bind.
             Assert.Superset(new HashSet<string> { "NetworkViewModel.PanelText", "LoopViewModel.Description", "InputViewModel.Description",
-                "OutputViewModel.Description", "PointViewModel.PointText" }, raised);
+                "OutputViewModel.Description", "PointViewModel.PointText", "PointViewModel.PointId", "LoopViewModel.LoopId" }, raised);
 
             Db.Reopen();
             var stored = new NetworkService().GetNetworkCollection().Single();
@@ -97,6 +102,20 @@ namespace Evolution.Tests
             Assert.Equal(("Siren", 6L), new OutputService().GetOutputCollection().Where(x => x.outputId == 3).Select(x => (x.description, x.idZone)).Single());
             Assert.Equal("005 - Lobby", new PointService().GetPointDescription(5));
             Assert.Equal(7, new PointService().GetPoint(5).idZone);
+        }
+
+        [Fact]
+        public void WithoutNetworksTheInventoryColumnStillLoads()
+        {
+            EvolutionData.ModelClass.EntityModel.entities.Database.ExecuteSqlCommand("DELETE FROM Network");
+            new InventoryService().GetInventoryByPointType(4).numberOfObjects = 2;
+            new InventoryService().UpdateAll();
+
+            var panel = new PanelInfoViewModel();
+            panel.RefreshInventoryViewModel(typeof(LoopViewModel));
+
+            Assert.Empty(panel.BasicHierarchyCollection);
+            Assert.Equal(4, panel.ElementsEditable.Single().Model.inventoryTypeId);
         }
 
         [Fact]
@@ -141,9 +160,12 @@ namespace Evolution.Tests
             // PagLoop's delete, with the inventory GetPage hands to the loop.
             loop.Inventory = panel.ElementsEditable;
             var page = new PagLoopViewModel(loop);
+            int deleted = 0;
+            page.PointDeleted += (sender, e) => deleted++;
             page.DeletePoint(page.Resume.Single(x => x.PointId == 10));
 
             Assert.DoesNotContain(loop.ListPoint, x => x.PointId == 10);
+            Assert.Equal(1, deleted);
             Db.Reopen();
             loop = Tree(new PanelInfoViewModel()).Item2;
             Assert.Equal(new short[] { 5, 11 }, new PointService().GetPointCollection(loop.LoopModel).Select(x => x.pointId));

@@ -20,8 +20,8 @@ namespace Evolution.View.Pages
             set { _viewmodelSelected = value; }
         }
         /// <summary>
-        /// Copied into the page view model only inside InitViewModel, which runs from the
-        /// constructor, so a handler assigned after construction is never passed on.
+        /// Called when the page view model deletes a point; it is read at that moment, so it may be
+        /// assigned after construction.
         /// </summary>
         public EventHandler DeletePointAction;
 
@@ -65,9 +65,7 @@ namespace Evolution.View.Pages
             if (_loopViewModel != null)
             {
                 PagLoopViewModel _viewModelToUse = new PagLoopViewModel(_loopViewModel);
-                // Copies the delegate value at this moment; at construction the field is still
-                // null.
-                _viewModelToUse.PointDeleted = DeletePointAction;
+                _viewModelToUse.PointDeleted = (sender, e) => { if (DeletePointAction != null) DeletePointAction(sender, e); };
                 this.DataContext = _viewModelToUse;
                 ViewModelSelected = _viewModelToUse;
             }

@@ -134,9 +134,9 @@ namespace Evolution.View.Screens
 			if (grCentralSection.ColumnDefinitions[1].Width.Value > 0)
 			{
 				grCentralSection.ColumnDefinitions[1].Width = new GridLength(0);
-				// Node kinds are matched by simple class name, so subclasses do not match.
-				// SelectedItem must be non-null here.
-				if (tvMain.SelectedItem.GetType().Name == "LoopViewModel")
+				// Node kinds are matched by simple class name, so subclasses do not match. Nothing
+				// is selected yet when InitControls shows the first node.
+				if (tvMain.SelectedItem != null && tvMain.SelectedItem.GetType().Name == "LoopViewModel")
 				{
 					butUnfoldInventory.Visibility = Visibility.Visible;
 				}
@@ -444,7 +444,7 @@ namespace Evolution.View.Screens
 		#region Public Methods
 		public void writeMessage(string _message, byte level)
         {
-            if (txtMessages.Height == 0)
+            if (grRightPart.RowDefinitions[2].Height.Value == 0)
                 grRightPart.RowDefinitions[2].Height = new GridLength(80);
 
             // Each entry is prefixed with the local time, and the newest entry goes on top.

@@ -89,8 +89,8 @@ namespace Evolution.ViewModel.Screens
             s.DeleteOperationCauses(_id);
             s.DeleteOperation(_id);
             s.UpdateAll();
-            // The counter is decremented without renumbering, so ids of remaining operations may
-            // leave gaps.
+            // DeleteOperation renumbers the remaining operations from 1, so the counter stays the
+            // highest number.
             OperationsNumber--;                      
         }
 
@@ -98,17 +98,17 @@ namespace Evolution.ViewModel.Screens
         {
             Operation _operation = operationVM.Model;
             // New operations take the incremented count as their id, e.g. with 4 operations the
-            // new one gets 5; this writes through OperationVM, not the operationVM argument.
+            // new one gets 5.
             if (isNew)
             {
                 OperationsNumber++;
-                OperationVM.Model.OperationId = OperationsNumber;                                
+                _operation.OperationId = OperationsNumber;
             }
             // An Id of -1 skips building the records.
             if (_operation.Id != -1)
             {
                 EvolutionData.Model.Operation item = new EvolutionData.Model.Operation();
-                item.operationId = OperationsNumber;
+                item.operationId = _operation.OperationId;
                 item.operatorItem = (byte)(int)_operation.OperatorItem.LogicOperation;
                 item.dayTimer = _operation.OperatorItem.DayTimer;
                 item.nightTimer = _operation.OperatorItem.NightTimer;
@@ -124,9 +124,7 @@ namespace Evolution.ViewModel.Screens
                 foreach (CauseViewModel _cvm in operationVM.Causes)
                 {
                     EvolutionData.Model.OperationCausesCollection opcc = new EvolutionData.Model.OperationCausesCollection();
-                    // item.id is read from a freshly created record, so every cause gets that
-                    // record's default id.
-                    opcc.idOperation = item.id;
+                    opcc.idOperation = _operation.Id;
                     opcc.idDevice = (Int16)_cvm.Model.Type;
                     opcc.idCauseEffectCatalog = _cvm.Model.SelectedCauseEffect.Id;
                     opcc.deviceType = (byte)(int)_cvm.Model.Type;

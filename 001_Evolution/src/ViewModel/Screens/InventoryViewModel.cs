@@ -77,8 +77,8 @@ namespace Evolution.ViewModel.Screens
             {
                 foreach (Inventory invItem in inventoryList)
                 {
-                    // active is nullable, so reading Value throws if an item has no active flag.
-                    if (invItem.active.Value)
+                    // An item with no active flag is not active, as in InventoryService.
+                    if (invItem.active == true)
                     {
                         InventoryItemViewModel invItemViewModel = new InventoryItemViewModel();
                         invItemViewModel.Model = invItem;

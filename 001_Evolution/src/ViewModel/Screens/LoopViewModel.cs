@@ -66,8 +66,7 @@ namespace Evolution.ViewModel.Screens
                 {
                     _loopModel.loopId = value;
                     LoopText = "Loop " + Convert.ToString(_loopModel.loopId);
-                    // The notified name "loopId" differs in case from the property name LoopId.
-                    RaisePropertyChanged("loopId");
+                    RaisePropertyChanged("LoopId");
                 }
             }
         }

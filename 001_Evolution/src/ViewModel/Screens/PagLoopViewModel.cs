@@ -120,12 +120,16 @@ namespace Evolution.ViewModel.Screens
             _pointToDelete.Delete();
             ViewModelToUse.AddDeviceToInventory(_pointToDelete.PointType.pointTypeId);
             ViewModelToUse.Update();
+            if (PointDeleted != null)
+            {
+                PointDeleted(this, EventArgs.Empty);
+            }
         }
 
         #endregion Methods
 
         /// <summary>
-        /// This is a plain public field, not an event, and nothing here raises it.
+        /// Raised by DeletePoint after the point is deleted.
         /// </summary>
         public EventHandler PointDeleted;
     }

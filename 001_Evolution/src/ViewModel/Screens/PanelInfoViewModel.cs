@@ -41,18 +41,13 @@ namespace Evolution.ViewModel.Screens
         }
         #endregion Properties
 
-        /// <summary>
-        /// ElementsEditable is only created inside the loop. With no networks it stays null, and
-        /// RefreshInventoryViewModel then throws.
-        /// </summary>
         public PanelInfoViewModel()
         {
             _basicHierarchyCollection = new ObservableCollection<NetworkViewModel>();
+            _elementsEditable = new ObservableCollection<InventoryItemViewModel>();
             foreach (Network networkObject in GetNetworkCollection())
             {
                 _basicHierarchyCollection.Add(new NetworkViewModel { NetworkModel = networkObject });
-
-                _elementsEditable = new ObservableCollection<InventoryItemViewModel>();
             }
         }
 

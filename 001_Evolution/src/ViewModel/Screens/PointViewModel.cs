@@ -46,7 +46,7 @@ namespace Evolution.ViewModel.Screens
                     PointModel.pointId = value;
                     // Storing the text here means PointText then reads as "5 - Point 5" for id 5.
                     PointText = "Point " + Convert.ToString(PointModel.pointId);
-                    RaisePropertyChanged("pointId");
+                    RaisePropertyChanged("PointId");
                 }
             }
 
@@ -112,8 +112,7 @@ namespace Evolution.ViewModel.Screens
         }
 
         /// <summary>
-        /// With no zone, the point model's ToString is shown. Each read with a zone builds a new
-        /// ZoneService.
+        /// With no zone, the point model's ToString is shown.
         /// </summary>
         public string PointZoneDescription
         {
@@ -122,8 +121,10 @@ namespace Evolution.ViewModel.Screens
                 if (PointModel.idZone != null)
                 {
                     long idZone = (long)PointModel.idZone;
-                    ZoneService _serviceZone = new ZoneService();
-                    return _serviceZone.GetZoneDescription(idZone);
+                    using (ZoneService _serviceZone = new ZoneService())
+                    {
+                        return _serviceZone.GetZoneDescription(idZone);
+                    }
                 }
                 else
                     return PointModel.ToString();

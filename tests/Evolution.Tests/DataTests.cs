@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using EvolutionData.Services.LoopService;
 using EvolutionData.Services.NetworkService;
@@ -55,6 +56,19 @@ namespace Evolution.Tests
             Assert.StartsWith("Value 7 is not a correct value for Port field of Device Type Input/output module.", tooltips.IsCorrectPort("Input/output module", 7, false));
             Assert.Equal(string.Empty, tooltips.IsCorrectPort("Smoke sensor (C)", 7, true));
             Assert.False(tooltips.ExistPort("Smoke sensor (C)", true));
+
+            // An entry that lists no ports accepts none.
+            string file = "./Resource/Documents/DevicesToolTips.xml";
+            string shipped = File.ReadAllText(file);
+            try
+            {
+                File.WriteAllText(file, shipped.Replace("<PossibleValues>0,1,2</PossibleValues>", string.Empty));
+                Assert.StartsWith("Value 1 is not a correct value", new DevicesToolTipsManager().IsCorrectPort("Deluge Valve", 1, true));
+            }
+            finally
+            {
+                File.WriteAllText(file, shipped);
+            }
         }
     }
 }

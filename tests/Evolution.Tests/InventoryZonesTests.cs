@@ -25,13 +25,18 @@ namespace Evolution.Tests
         {
             // An item with no active flag is left out, as an inactive one.
             new InventoryService().GetInventoryByPointType(4).active = null;
-            new InventoryService().UpdateAll();
+            // A placed point with a high id: the new unassigned points take the ids after it.
+            var points = new PointService();
+            points.AddNewPoint(254, new LoopService().GetIdLoop(1), points.GetPointTypeId(7), 2, "Kitchen");
+            new InventoryService().GetInventoryByPointType(7).numberOfObjects = 1;
+            points.UpdateAll();
             var inventory = new InventoryViewModel();
             Assert.DoesNotContain(inventory.Items, x => x.Model.inventoryTypeId == 4);
 
             Smoke(inventory).NumObjects = 3;
             Assert.Equal(string.Empty, inventory.Update());
             Assert.Equal(3, new InventoryService().GetExistingInventoryItemsNotAssigned(3));
+            Assert.Equal(new short[] { 255, 256, 257 }, new PointService().GetUnusedPoints(3).Select(x => x.pointId).OrderBy(x => x));
 
             inventory = new InventoryViewModel();
             Assert.Equal(3, Smoke(inventory).NumObjects);

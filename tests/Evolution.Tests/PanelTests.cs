@@ -105,6 +105,19 @@ namespace Evolution.Tests
         }
 
         [Fact]
+        public void APointWithNoZoneOnTheLoopIsSummedUpAndOfferedAsUnused()
+        {
+            var points = new PointService();
+            var loop = new LoopService().GetLoopCollection(new NetworkService().GetNetworkCollection().Single()).Single();
+            points.AddNewPoint(6, loop.idLoop, points.GetPointTypeId(18), 2, "Spare").idZone = null;
+            points.UpdateAll();
+
+            Assert.Contains("<li>Spare ()</li>", new PagLoopResumeViewModel((int)loop.idNetwork).Text);
+            Assert.Equal(new short[] { 5 }, points.GetPointResumeCollection(loop).Select(x => x.pointId));
+            Assert.Equal(new short[] { 6 }, points.GetUnusedPoints(loop, points.GetPointTypeId(18)).Select(x => x.pointId));
+        }
+
+        [Fact]
         public void WithoutNetworksTheInventoryColumnStillLoads()
         {
             EvolutionData.ModelClass.EntityModel.entities.Database.ExecuteSqlCommand("DELETE FROM Network");

@@ -106,7 +106,8 @@ namespace EvolutionData.FileDBManager
             {
                 if (newname == string.Empty)
                 {
-                    newname = sCurrentName;
+                    // CopyToRepository adds the extension again.
+                    newname = Path.GetFileNameWithoutExtension(sCurrentName);
                 }
                 CopyToRepository(sCurrentName, newname);
                 // After saving, the working folder is reset to a fresh template copy.

@@ -118,9 +118,9 @@ namespace EvolutionData.Tools
 
             if (dtt != null)
             {
-                // A type with PossibleValues "1,2,3" accepts ports 1, 2 and 3; any entry that is
-                // not an integer makes Convert.ToInt32 throw.
-                string[] saPossiblePorts = dtt.PossibleValues.Split(',');
+                // A type with PossibleValues "1,2,3" accepts ports 1, 2 and 3, and one with none
+                // accepts no port; any entry that is not an integer makes Convert.ToInt32 throw.
+                string[] saPossiblePorts = dtt.PossibleValues != null ? dtt.PossibleValues.Split(',') : new string[0];
 
                 bool bExistPort = false;
 

@@ -167,17 +167,17 @@ namespace EvolutionData.Services.InventoryService
         }
 
         /// <summary>
-        /// Takes the highest pointId over all points, not just this type, and truncates it to a
-        /// byte, so values above 255 wrap.
+        /// Takes the highest pointId over all points, not just this type, so ids that follow it
+        /// clash with no point.
         /// </summary>
-        public byte GetMaxInventoryItemId(byte _inventoryTypeId)
+        public short GetMaxInventoryItemId(byte _inventoryTypeId)
         {
-            byte _retVal = 0;
+            short _retVal = 0;
             try
             {         
                 if(EntityModel.entities.Point.Count()>0)
                 {
-                    _retVal =(byte) EntityModel.entities.Point.Max(x => x.pointId);
+                    _retVal = EntityModel.entities.Point.Max(x => x.pointId);
                 }
             }
             catch(Exception)

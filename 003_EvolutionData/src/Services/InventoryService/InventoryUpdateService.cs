@@ -49,12 +49,12 @@ namespace EvolutionData.Services.InventoryService
                         // Example: 3 assigned, 1 unassigned, new total 6 gives 6-3-1 = 2 points to
                         // add.
                         long _numItemsToAdd = (_newNumObjects - _numExistingInventoryItemsAssigned - _numExistingInventoryItemsNotAssigned);
-                        byte _maxIdAssigned = _inventoryService.GetMaxInventoryItemId(_inventoryToSave.inventoryTypeId);
+                        short _maxIdAssigned = _inventoryService.GetMaxInventoryItemId(_inventoryToSave.inventoryTypeId);
 
                         for (int i = 1; i <= _numItemsToAdd; i++)
                         {
-                            // New ids follow the current maximum; the byte cast wraps past 255.
-                            byte _idToAdd = (byte)(_maxIdAssigned + i);
+                            // New ids follow the current maximum, so they clash with no point.
+                            short _idToAdd = (short)(_maxIdAssigned + i);
                             AddInventoryItem(_inventoryToSave.inventoryTypeId, _idToAdd);
                             _inventoryToSave.modificatoinDate = DateTime.Now;
                         }
@@ -114,10 +114,9 @@ namespace EvolutionData.Services.InventoryService
         #region Helpers
 
         /// <summary>
-        /// Failures are swallowed, so a point that cannot be added is skipped without notice and
-        /// the count can fall short.
+        /// Failures reach UpdateInventoryItem, which reports them to its caller.
         /// </summary>
-        private void AddInventoryItem(byte _inventoryTypeId, byte _id)
+        private void AddInventoryItem(byte _inventoryTypeId, short _id)
         {
             try
             {                
@@ -134,6 +133,7 @@ namespace EvolutionData.Services.InventoryService
             }
             catch (Exception)
             {
+                throw;
             }
         }
 

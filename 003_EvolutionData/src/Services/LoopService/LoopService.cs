@@ -102,10 +102,9 @@ namespace EvolutionData.Services.LoopService
                                 Node newType = new Node(pointTypeDescValue);
                                 newType.Children = new List<Node>();
 
-                                // Includes points with no zone as well; x.Zone is null for these,
-                                // and reading zoneText then throws.
+                                // Includes points with no zone as well; these show empty brackets.
                                 lstPointValues.ForEach(x => newType.Children.Add(
-                                    new Node(x.pointText + " (" + x.Zone.zoneText + ")")));
+                                    new Node(x.pointText + " (" + (x.Zone != null ? x.Zone.zoneText : string.Empty) + ")")));
 
 
                                 nodeFirstLevel.Children.Add(newType);

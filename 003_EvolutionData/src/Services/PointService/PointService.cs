@@ -20,7 +20,7 @@ namespace EvolutionData.Services.PointService
         /// <summary>
         /// Adds new empty point.
         /// </summary>
-        public long AddEmptyPoint(byte _pointId, long _idLoop, long _idPointType)
+        public long AddEmptyPoint(short _pointId, long _idLoop, long _idPointType)
         {
             // Returns 0 on success and -1 if building or queueing the point throws; nothing is
             // saved until SaveChanges runs.
@@ -34,7 +34,7 @@ namespace EvolutionData.Services.PointService
                 // -1 marks a point with no loop; the unused-point queries and GetPoint rely on
                 // this value, so _idLoop is ignored here.
                 newPoint.idLoop = -1; // Not defined loop for the point
-                newPoint.pointId = 1;
+                newPoint.pointId = _pointId;
                 newPoint.creationDate = DateTime.Now;
 
                 // Converts the table key to the catalogue type code, because SetPointFeatures
@@ -260,7 +260,7 @@ namespace EvolutionData.Services.PointService
             {
                 if (_loop != null)
                 {
-                    EntityModel.entities.Entry(_loop.Point).Reload();
+                    _loop.Point.ToList().ForEach(x => EntityModel.entities.Entry(x).Reload());
                     
                     lstPoints = _loop.Point.Where(x => x.idZone != null).ToList();                  
                 }
@@ -302,7 +302,7 @@ namespace EvolutionData.Services.PointService
             {
                 if (_loop != null)
                 {
-                    EntityModel.entities.Entry(_loop.Point).Reload();
+                    _loop.Point.ToList().ForEach(x => EntityModel.entities.Entry(x).Reload());
 
                     // Points of the loop that have no zone yet, so they are free to be assigned.
                     doPoint = _loop.Point

@@ -43,19 +43,18 @@ namespace EvolutionData.Services.PointTypeService
         }
 
         /// <summary>
-        /// Returns point id type from Point Type model.
+        /// Looks up by the table key idPointType and returns the row's catalogue code pointTypeId,
+        /// the reverse of GetPointTypeId; 0 when no row matches.
         /// </summary>
         public byte GetIdPointType(byte _pointTypeId)
         {
             byte pointTypeId = 0;
 
-            // Matches on idPointType and returns that same field, so the result is either the
-            // argument itself or 0 when no row exists.
             PointType pointType = EntityModel.entities.PointType.Where(x => x.idPointType == _pointTypeId).FirstOrDefault();
 
             if (pointType != null)
             {
-                pointTypeId = (byte) pointType.idPointType;
+                pointTypeId = pointType.pointTypeId;
             }
 
             return pointTypeId;

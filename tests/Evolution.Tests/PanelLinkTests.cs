@@ -100,6 +100,8 @@ namespace Evolution.Tests
                 Assert.Equal("Hall", panel.Text(0x0C, 2));
                 Assert.Equal("Main", panel.Text(0x02, 0));
                 Assert.Equal(new byte[] { 70, 0, 7, 3, 1, 170, 0, 1 }, panel.Record(0x15, 0));
+                // The rest of the table is filled with one-based ids, as the texts' "Point n".
+                Assert.Equal(2, panel.Record(0x15, 1)[0]);
                 Assert.Equal("Kitchen heat", panel.Text(0x18, 70));
 
                 var import = new Import(this);

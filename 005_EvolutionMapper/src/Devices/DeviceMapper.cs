@@ -378,8 +378,9 @@ namespace EvolutionMapper.Devices
                     else
                     {
                         //<-- Se envian valores default para completar la tabla.
+                        // Filler ids are one-based, as the texts' "Point n".
                         deviceInfoCommand.DeviceInfoCollection.Add(new EvolutionProtocolDomain.Entities.DeviceInformationEntity(
-                            (short)(i + index),
+                            (short)(i + index + 1),
                             0, //Auto-select
                             0, //Siempre en zona 1
                             0, //Inactivos.

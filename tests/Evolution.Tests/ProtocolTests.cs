@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using EvolutionProtocolDomain;
 using EvolutionProtocolDomain.Commands;
 using EvolutionProtocolDomain.Entities;
+using EvolutionProtocolDomain.Interfaces;
 using Xunit;
 
 namespace Evolution.Tests
@@ -43,6 +45,26 @@ namespace Evolution.Tests
         }
 
         [Fact]
+        public void TextsThatDoNotFitLeaveTheirSlotEmptyAndTheNextTextInPlace()
+        {
+            // 48 characters, and 30 characters that take 60 bytes in UTF-8.
+            var texts = new List<string> { new string('x', 48), new string('é', 30), "Stairs" };
+            var zones = new ZoneString(0, true, 0, 3);
+            zones.DescriptionsList.AddRange(texts);
+            var commands = new (ICommandData, int)[] { (zones, 12), (new LocalDeviceStrings(0, true, 0, 3, texts), 12), (new DeviceStrings(0, true, 0, 1, 3, texts), 15) };
+            foreach (var (command, start) in commands)
+            {
+                var frame = command.GetFrame().GetFrame();
+                Assert.Equal(command.GetQueryType(), frame[8]);
+                Assert.All(frame.Skip(start).Take(96), b => Assert.Equal(0, b));
+                Assert.Equal("Stairs", Encoding.UTF8.GetString(frame, start + 96, 6));
+            }
+
+            var panel = new PanelStrings(0, true, "Main", "Plant", new string('é', 30), "555").GetFrame().GetFrame();
+            Assert.Equal((0, "555", 0), (panel[10 + 96], Encoding.UTF8.GetString(panel, 10 + 144, 3), panel[10 + 147]));
+        }
+
+        [Fact]
         public void RepliesAreParsedPerRecord()
         {
             var zones = new ZoneString(0, false, 0, 2);
@@ -58,6 +80,12 @@ namespace Evolution.Tests
             Assert.Equal((short)300, device.DeviceId);
             Assert.Equal(7, device.DeviceType);
             Assert.Equal(34, device.DeviceOptions);
+
+            // Mode pairs follow the prefix; a last byte without its pair is left out.
+            var modes = new LocalDeviceMode(0, false, 0, 4, null);
+            modes.Frame.Response = Reply(QueryType.QRY_LOCAL_DEVICE_MODE, new byte[] { 1, 2, 3 });
+            Assert.Equal(new[] { (1, 2) }, modes.GetResponseData().Select(x => ((int)x.InputMode, (int)x.OutputMode)));
+            Assert.Equal(QueryType.QRY_LOCAL_DEVICE_MODE, modes.GetQueryType());
         }
 
         [Fact]
@@ -87,6 +115,7 @@ namespace Evolution.Tests
             Assert.Equal(new byte[] { 4, 3, 3, 0 }, local.GetCauseEffectBytes());
             var localBack = CauseTypeFactory.CreateCauseEffectEntityByFrame(ELEMENTSOURCE.LOCAL, local.GetCauseEffectBytes()).GetDataOutput();
             Assert.Equal((2, 3), (localBack.entityId, localBack.lastId));
+            Assert.Equal(local.GetCauseEffectBytes(), CauseTypeFactory.CreateCauseEffectEntityByFrame(ELEMENTSOURCE.LOCAL, local.GetCauseEffectBytes()).GetCauseEffectBytes());
 
             var device = CauseTypeFactory.CreateCauseEffectEntity(ELEMENTSOURCE.DEVICE, 70, null, 2, 1);
             Assert.Equal(new byte[] { 1, 1, 70, 0x20 }, device.GetCauseEffectBytes());

@@ -28,18 +28,15 @@ namespace EvolutionProtocolDomain.Commands
             DescriptionsList = new List<string>();
         }
 
-        /// <summary>
-        /// This overload does not call the base constructor. The frame gets a default header, and
-        /// the descriptions argument is not stored.
-        /// </summary>
         public DeviceStrings(byte _node, bool _set, byte _loopId, short _deviceId, byte _deviceCount, List<string> descriptions)
+            : base(_node, _set, QueryType.QRY_DEVICE_STRING)
         {
             Node = _node;
             Set = _set;
             LoopId = _loopId;
             DeviceId = _deviceId;
             DeviceCount = _deviceCount;
-            DescriptionsList = new List<string>();
+            DescriptionsList = descriptions;
         }
 
         public override byte GetQueryType()
@@ -85,16 +82,14 @@ namespace EvolutionProtocolDomain.Commands
                     int pos = headerSize;//cabecera
                     foreach (var description in DescriptionsList)
                     {
-                        // The check counts characters, not UTF-8 bytes, so multibyte text near 47
-                        // characters can exceed 48 bytes. Descriptions of 48 characters or more
-                        // are skipped without reserving a slot, which shifts the later ones
-                        // forward.
-                        if (description.Length < CommandConfiguration.MAX_DESCRIPTION_LENGTH)
+                        // A text that does not fit its slot with the closing zero, counted in
+                        // UTF-8 bytes, leaves the slot empty; the next text takes the next slot.
+                        var _description = Encoding.UTF8.GetBytes(description);
+                        if (_description.Length < CommandConfiguration.MAX_DESCRIPTION_LENGTH)
                         {
-                            var _description = Encoding.UTF8.GetBytes(description);
                             Array.Copy(_description, 0, d, pos, _description.Length);
-                            pos += CommandConfiguration.MAX_DESCRIPTION_LENGTH;
                         }
+                        pos += CommandConfiguration.MAX_DESCRIPTION_LENGTH;
                     }
                 }
             }

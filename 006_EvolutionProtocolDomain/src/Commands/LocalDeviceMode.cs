@@ -50,7 +50,7 @@ namespace EvolutionProtocolDomain.Commands
 
         public override byte GetQueryType()
         {
-            return QueryType.QRY_LOCAL_DEVICE_ZONE;
+            return QueryType.QRY_LOCAL_DEVICE_MODE;
         }
 
         public override bool GetSet()
@@ -114,15 +114,15 @@ namespace EvolutionProtocolDomain.Commands
         }
 
         /// <summary>
-        /// Takes the response as byte pairs (input mode, output mode) from index 0; an odd length
-        /// reads past the end on the last pair.
+        /// Takes the response as byte pairs (input mode, output mode) after the 10-byte response
+        /// prefix; a last byte without its pair is left out.
         /// </summary>
         public List<CommandResults.WorkingMode> GetResponseData()
         {
             List<CommandResults.WorkingMode> modes = new List<CommandResults.WorkingMode>();
 
-            int i = 0;
-            while (i < this.Frame.Response.Length)
+            int i = 10;
+            while (i + 1 < this.Frame.Response.Length)
                 modes.Add(new CommandResults.WorkingMode { InputMode = Frame.Response[i++], OutputMode = Frame.Response[i++] }); 
 
             return modes;

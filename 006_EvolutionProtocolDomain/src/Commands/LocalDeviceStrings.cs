@@ -26,11 +26,8 @@ namespace EvolutionProtocolDomain.Commands
 
         }
 
-        /// <summary>
-        /// Does not go through the base constructor that takes the query type, unlike the other
-        /// overload.
-        /// </summary>
         public LocalDeviceStrings(byte _node, bool _set, byte _localId, byte _localCount,List<string> _descriptions)
+            : base(_node, _set, QueryType.QRY_LOCAL_DEVICE_STRING)
         {
             this.Node = _node;
             this.Set = _set;
@@ -81,17 +78,14 @@ namespace EvolutionProtocolDomain.Commands
                     int startIndex = headerLength;
                     foreach (string desc in this.DescriptionsList)
                     {
-                        // Strings with as many characters as a slot, or more, are skipped and do
-                        // not consume a slot, so later descriptions shift forward.
-                        if (desc.Length < CommandConfiguration.MAX_DESCRIPTION_LENGTH)
+                        // A text that does not fit its slot with the closing zero, counted in
+                        // UTF-8 bytes, leaves the slot empty; the next text takes the next slot.
+                        byte[] array = Encoding.UTF8.GetBytes(desc);
+                        if (array.Length < CommandConfiguration.MAX_DESCRIPTION_LENGTH)
                         {
-                            // The length check counts characters, not UTF-8 bytes, so multi-byte
-                            // text can still exceed the slot.
-                            byte[] array = Encoding.UTF8.GetBytes(desc);
-
                             Array.Copy(array, 0, returnValue, startIndex, array.Length);
-                            startIndex = startIndex + CommandConfiguration.MAX_DESCRIPTION_LENGTH;
                         }
+                        startIndex = startIndex + CommandConfiguration.MAX_DESCRIPTION_LENGTH;
                     }
                 }
             }

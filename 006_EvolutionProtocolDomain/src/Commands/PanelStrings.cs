@@ -61,19 +61,19 @@ namespace EvolutionProtocolDomain.Commands
             if (this.Set)
             {
 
-                // None of the four strings may be null, and each must encode to at most one slot
-                // or the copy overruns into the next field or fails.
+                // None of the four strings may be null. As for the other texts, one that does not
+                // fit its slot with the closing zero, counted in UTF-8 bytes, leaves the slot empty.
                 byte[] array = Encoding.UTF8.GetBytes(this.PanelName);
-                Array.Copy(array, 0, returnValue, 0, array.Length);
+                Array.Copy(array, 0, returnValue, 0, array.Length < CommandConfiguration.MAX_DESCRIPTION_LENGTH ? array.Length : 0);
 
                 array = Encoding.UTF8.GetBytes(this.InstallationName);
-                Array.Copy(array, 0, returnValue, CommandConfiguration.MAX_DESCRIPTION_LENGTH, array.Length);
+                Array.Copy(array, 0, returnValue, CommandConfiguration.MAX_DESCRIPTION_LENGTH, array.Length < CommandConfiguration.MAX_DESCRIPTION_LENGTH ? array.Length : 0);
 
                 array = Encoding.UTF8.GetBytes(this.Owner);
-                Array.Copy(array, 0, returnValue, CommandConfiguration.MAX_DESCRIPTION_LENGTH * 2, array.Length);
+                Array.Copy(array, 0, returnValue, CommandConfiguration.MAX_DESCRIPTION_LENGTH * 2, array.Length < CommandConfiguration.MAX_DESCRIPTION_LENGTH ? array.Length : 0);
 
                 array = Encoding.UTF8.GetBytes(this.ContactPhone);
-                Array.Copy(array, 0, returnValue, CommandConfiguration.MAX_DESCRIPTION_LENGTH * 3, array.Length);
+                Array.Copy(array, 0, returnValue, CommandConfiguration.MAX_DESCRIPTION_LENGTH * 3, array.Length < CommandConfiguration.MAX_DESCRIPTION_LENGTH ? array.Length : 0);
             }
 
             return returnValue;

@@ -79,14 +79,14 @@ namespace EvolutionProtocolDomain.Commands
                     int startIndex = 2;
                     foreach (string desc in this.DescriptionsList)
                     {
-                        // Too-long descriptions are dropped without using a slot, shifting the
-                        // ones after them; the check counts characters, not encoded bytes.
-                        if (desc.Length < CommandConfiguration.MAX_DESCRIPTION_LENGTH)
+                        // A text that does not fit its slot with the closing zero, counted in
+                        // UTF-8 bytes, leaves the slot empty; the next text takes the next slot.
+                        byte[] array = Encoding.UTF8.GetBytes(desc);
+                        if (array.Length < CommandConfiguration.MAX_DESCRIPTION_LENGTH)
                         {
-                            byte[] array = Encoding.UTF8.GetBytes(desc);                            
                             Array.Copy(array, 0, returnValue, startIndex, array.Length);
-                            startIndex = startIndex + CommandConfiguration.MAX_DESCRIPTION_LENGTH;
                         }
+                        startIndex = startIndex + CommandConfiguration.MAX_DESCRIPTION_LENGTH;
                     }
                 }
             }

@@ -37,14 +37,14 @@ namespace EvolutionProtocolDomain.Entities
 
         /// <summary>
         /// Example: port 2 and device 10 give 0x200A, sent as 0A 20. A port of 8 or more sets the
-        /// sign bit, so bits becomes negative and the port is dropped by the bits &gt; 0 test.
+        /// sign bit, which the bits != 0 test keeps.
         /// </summary>
         public override byte[] GetCauseEffectBytes()
         {
             var dataFrame = new byte[4];
 
             var bits = Port != null ? (short)(Port.Value << 12) : (short)0;
-            var newId = bits > 0 ? (short)(DeviceId | bits) : DeviceId;  
+            var newId = bits != 0 ? (short)(DeviceId | bits) : DeviceId;  
 
             var deviceIdBytes = BitConverter.GetBytes(newId);
 

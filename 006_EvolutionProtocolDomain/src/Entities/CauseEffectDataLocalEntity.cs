@@ -46,15 +46,14 @@ namespace EvolutionProtocolDomain.Entities
         }
 
         /// <summary>
-        /// LocalStart is written back without adding 1 again, so a parse-then-serialize round trip
-        /// does not reproduce the original start byte.
+        /// LocalStart is written back one-based, as SetCauseEffectDataEntity reads it.
         /// </summary>
         public override byte[] GetCauseEffectBytes()
         {
             return new byte[]
                         {
                             CauseEffectType,
-                            LocalStart,
+                            (byte)(LocalStart + 1),
                             LocalEnd,
                             0
                         };

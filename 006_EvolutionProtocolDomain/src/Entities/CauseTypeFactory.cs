@@ -20,8 +20,8 @@ namespace EvolutionProtocolDomain.Entities
                     causeEffectDataEntity = new CauseEffectDataDeviceEntity(valueSelected, 1, deviceId, port);
                     break;
                 case ELEMENTSOURCE.LOCAL:
-                    // Adds 1 to store the one-based wire start that the local entity uses.
-                    causeEffectDataEntity = new CauseEffectDataLocalEntity(valueSelected, (byte)(deviceId +1), id);
+                    // The local entity holds the start zero-based and writes it one-based.
+                    causeEffectDataEntity = new CauseEffectDataLocalEntity(valueSelected, (byte)deviceId, id);
                     break;
                 case ELEMENTSOURCE.ZONE:
                     causeEffectDataEntity = new CauseEffectDataZoneEntity(valueSelected, (byte)deviceId, id);

@@ -68,8 +68,8 @@ namespace EvolutionClient.EvolutionProtocol
             // A fresh list on each run, so the UI only shows errors from the latest call.
             Messages = new List<string>();
 
-            // If vid, pid, the driver or the command list is missing, nothing is opened, no
-            // message is added, and true is still returned.
+            // If vid, pid, the driver or the command list is missing, nothing is opened and the
+            // run fails with a message.
             if (CheckExecuteAllRequeriments())
             {
                 // FIRST OPEN THE CONNECTION
@@ -113,6 +113,11 @@ namespace EvolutionClient.EvolutionProtocol
                     Messages.Add(errorMessage);
                     operationOk = false;
                 }
+            }
+            else
+            {
+                Messages.Add("There was nothing to send to Panel: vid, pid or commands are missing");
+                operationOk = false;
             }
 
             return operationOk;

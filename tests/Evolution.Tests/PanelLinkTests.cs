@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using EvolutionClient.EvolutionProtocol;
 using EvolutionData.Model;
 using EvolutionData.ModelClass;
 using EvolutionData.Services.InputService;
@@ -14,6 +15,7 @@ using EvolutionData.Services.PointService;
 using EvolutionData.Services.ZoneService;
 using EvolutionLauncher.Interfaces;
 using EvolutionLauncher.IO;
+using EvolutionProtocolDomain.Interfaces;
 using PanelSimulator;
 using Xunit;
 
@@ -22,6 +24,7 @@ namespace Evolution.Tests
     public class PanelLinkTests : ILauncherMessaging
     {
         private readonly List<string> _heard = new List<string>();
+        private readonly string _enum;
 
         public void NewMessages(List<string> _newMessage)
         {
@@ -32,7 +35,8 @@ namespace Evolution.Tests
         {
             // A registry stand-in of this run's own, holding the Enum key every machine has.
             string root = Path.Combine(Path.GetTempPath(), "EvolutionRegistry-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Path.Combine(root, "HKEY_LOCAL_MACHINE", "SYSTEM", "CurrentControlSet", "Enum"));
+            _enum = Path.Combine(root, "HKEY_LOCAL_MACHINE", "SYSTEM", "CurrentControlSet", "Enum");
+            Directory.CreateDirectory(_enum);
             Environment.SetEnvironmentVariable("EVOLUTION_REGISTRY_ROOT", root);
             Db.OpenTemplate();
         }
@@ -40,6 +44,8 @@ namespace Evolution.Tests
         [Fact]
         public void TestConnectionGetsThePanelsGreeting()
         {
+            // A panel once plugged in, whose instance has no Device Parameters, is passed over.
+            Directory.CreateDirectory(Path.Combine(_enum, "USB", "VID_FFFF&PID_0005", "EARLIER"));
             using (new Simulator())
             {
                 var test = new Test(this);
@@ -61,6 +67,10 @@ namespace Evolution.Tests
             var export = new Export(this);
             Assert.False(export.Execute());
             Assert.Contains("There was problems connecting to Panel", export.Messages);
+
+            var nothing = new Controller(test.VID, test.PID, new List<ICommandData>());
+            Assert.False(nothing.ExecuteAllCommands());
+            Assert.Single(nothing.Messages);
         }
 
         [Fact]

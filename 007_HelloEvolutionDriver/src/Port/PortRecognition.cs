@@ -52,9 +52,13 @@ namespace HelloEvolutionDriver.Port
                         foreach (string _deviceKeyName in _deviceParam.GetSubKeyNames())
                         {
                             RegistryKey _deviceKey = _deviceParam.OpenSubKey(_deviceKeyName).OpenSubKey("Device Parameters");
-                            // Every instance of a matching device is added, including ones not
-                            // currently plugged in, in registry enumeration order.
-                            _usbDeviceRegistered.Add((string)_deviceKey.GetValue("PortName"));
+                            // Every instance of a matching device that has Device Parameters is
+                            // added, including ones not currently plugged in, in registry
+                            // enumeration order.
+                            if (_deviceKey != null)
+                            {
+                                _usbDeviceRegistered.Add((string)_deviceKey.GetValue("PortName"));
+                            }
                         }
                     }
                 }

@@ -68,6 +68,7 @@ namespace WpfCustomControls.Checkbox {
 
             // Goes through the property setter, so a null title keeps the default text.
             this.ControlTitle = _title;
+            this.cbMain.IsChecked = _checked;
 
             // Makes the control its own data context, so bindings in its markup with no explicit
             // source resolve against its members.

@@ -62,7 +62,11 @@ namespace WpfCustomControls.DropDownList {
         /// <summary>
         /// SelectedElement from comboBox
         /// </summary>
-        public object SelectedElement;
+        public object SelectedElement
+        {
+            get { return this.lvDDLList.SelectedItem; }
+            set { this.SetSelectedElement(value); }
+        }
         private object _selectedElement = null;
 
         /// <summary>

@@ -125,9 +125,9 @@ namespace WpfCustomControls.ElementOptions {
 
             if (_descriptorParam.Values.Count == 1)
             {
-                // Only the name is passed, with false for the checked flag; the single value and
-                // ValueSelected are not handed on.
-                WpfCustomControls.Checkbox.DynamicCheckBox _CheckBox = new WpfCustomControls.Checkbox.DynamicCheckBox(_descriptorParam.DescriptorName, false);
+                // Checked when the single value is the selected one.
+                WpfCustomControls.Checkbox.DynamicCheckBox _CheckBox = new WpfCustomControls.Checkbox.DynamicCheckBox(_descriptorParam.DescriptorName,
+                                                                                            object.Equals(_descriptorParam.Values[0], _descriptorParam.ValueSelected));
                 _controlReturn = _CheckBox;
             } else if (_descriptorParam.Values.Count == 2)
             {

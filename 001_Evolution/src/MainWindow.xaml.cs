@@ -48,9 +48,12 @@ namespace Evolution
         {
             this.Cursor = Cursors.Wait;
             MainWindowViewModel mwvm = this.DataContext as MainWindowViewModel;
-            // Every "but" is removed, not just a leading one, so a screen name containing "but"
-            // would map to a different type name.
-            String name = ((IconText)sender).Name.Replace("but", String.Empty);
+            // Only the leading "but" is removed, so a screen name containing "but" keeps it.
+            String name = ((IconText)sender).Name;
+            if (name.StartsWith("but"))
+            {
+                name = name.Substring("but".Length);
+            }
             String TypeName = this.GetType().Namespace + SCREEN_PREFIX + name;
             try
             {

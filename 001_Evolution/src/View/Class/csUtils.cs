@@ -15,16 +15,16 @@ namespace Evolution.View.Class
         /// <param name="_strFileName">Name of the _STR file.</param>
         public void Deserialize(ref ElementScreenCollection _esObject, string _strFileName)
         {
-            // The reader is only closed on success; after a parse failure the file handle stays
-            // open until finalization.
-            StreamReader strReader = new StreamReader(_strFileName);
+            // A file that cannot be read gives null, which the callers check.
             XmlSerializer xmlSerial = new XmlSerializer(_esObject.GetType());
             try
             {
-                _esObject = (ElementScreenCollection)xmlSerial.Deserialize(strReader);
-                strReader.Close();
+                using (StreamReader strReader = new StreamReader(_strFileName))
+                {
+                    _esObject = (ElementScreenCollection)xmlSerial.Deserialize(strReader);
+                }
             }
-            catch (Exception) { }
+            catch (Exception) { _esObject = null; }
         }
 
         /// <summary>
@@ -34,15 +34,12 @@ namespace Evolution.View.Class
         /// <param name="_strFileName">Name of the _STR file.</param>
         public void Serialize(ElementScreenCollection _esObject, string _strFileName)
         {
-            // Creating the writer truncates the file even if serialization then fails.
-            StreamWriter strWriter = new StreamWriter(_strFileName);
+            // Creating the writer truncates the file; a failure then reaches the caller.
             XmlSerializer xmlSerial = new XmlSerializer(_esObject.GetType());
-            try
+            using (StreamWriter strWriter = new StreamWriter(_strFileName))
             {
                 xmlSerial.Serialize(strWriter, _esObject);
-                strWriter.Close();
             }
-            catch (Exception) { }
         }
     }
 }

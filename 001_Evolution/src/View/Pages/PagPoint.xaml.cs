@@ -93,9 +93,12 @@ namespace Evolution.View.Pages
         {
             //Update specific ViewmodelExtension attributes.
             ViewModelSelected.ViewmodelOrigin.PointText = txtPointText.Text;
-            // With no zone selected, including after the FirstOrDefault miss above, this throws
-            // and the save is reported as failed.
-            ViewModelSelected.ViewmodelOrigin.PointZone = ((ZoneViewModel)cmbZone.SelectedItem).Model.idZone;
+            // With no zone selected, including after the FirstOrDefault miss above, the point
+            // keeps its zone and the text is still saved.
+            if (cmbZone.SelectedItem != null)
+            {
+                ViewModelSelected.ViewmodelOrigin.PointZone = ((ZoneViewModel)cmbZone.SelectedItem).Model.idZone;
+            }
         }
 
 

@@ -120,6 +120,8 @@ namespace Evolution.View.Screens
                 }
                 else
                 {
+                    // The saved copy also takes the old view model's place in the collection.
+                    alarmsWorkingItem.OperationCollection.Remove((OperationViewModel)((OperationItem)lvOperationsCollection.SelectedItem).DataContext);
                     ((OperationItem)lvOperationsCollection.SelectedItem).DataContext = operationVmTemp;
                 }
 
@@ -570,11 +572,12 @@ namespace Evolution.View.Screens
             }
             catch (System.Data.Entity.Validation.DbEntityValidationException validationEx)
             {
-                throw new ApplicationException(string.Format("Validation error saving Operation.\r\n\r\n Error:{0}", validationEx.Message));
+                throw new ApplicationException(string.Format("Validation error saving Operation.\r\n\r\n Error:{0} {1}", validationEx.Message,
+                    string.Join(" ", validationEx.EntityValidationErrors.SelectMany(x => x.ValidationErrors).Select(x => x.ErrorMessage))), validationEx);
             }
             catch (Exception ex)
             {
-                throw new ApplicationException(string.Format("Error saving Operation:{0}", ex.Message));
+                throw new ApplicationException(string.Format("Error saving Operation:{0}", ex.Message), ex);
             }
         }
 
@@ -629,7 +632,10 @@ namespace Evolution.View.Screens
 
             //Operators collection, we can't save more than 1020 causes in the system
             int causesNumber = new OperationService().GetTotalNumberCausesSystem();
-            if (causesNumber >= 1020)
+            // The causes being saved count, less the stored ones they replace when an operation is
+            // edited.
+            int causesAfterSave = causesNumber + causesWithNoRepetitions.Count - new OperationService().GetOperationCausesCount(CauseEffectEditionPanel.OperationToShow.Model.Id);
+            if (causesAfterSave > 1020)
             {
                 return string.Format("The current number of causes on the system are {0} and the maximum are 1020", causesNumber);
             }

@@ -112,9 +112,6 @@ namespace Evolution.ViewModel.Screens
                 item.operatorItem = (byte)(int)_operation.OperatorItem.LogicOperation;
                 item.dayTimer = _operation.OperatorItem.DayTimer;
                 item.nightTimer = _operation.OperatorItem.NightTimer;
-                // This overwrites the night timer just set from the operator item, so it always
-                // ends as 0.
-                item.nightTimer = 0;
                 EvolutionData.Model.OperationEffects oef = new EvolutionData.Model.OperationEffects();
                 oef.idOperation = operationVM.EffectVM.Model.InternalId;
                 oef.idDevice = (Int16)operationVM.EffectVM.Model.Type;

@@ -42,8 +42,7 @@ namespace Evolution.ViewModel.Screens
                 if (this._ListInput != value)
                 {
                     this._ListInput = value;
-                    // The raised name "ListInput" does not match the property name ListElems.
-                    this.RaisePropertyChanged("ListInput");
+                    this.RaisePropertyChanged("ListElems");
                 }
             }
         }

@@ -59,8 +59,10 @@ namespace Evolution.ViewModel.Screens
             {
                 long idZone = this.InputModel.idZone;
                 // Queries the zone service on every read of this property.
-                ZoneService zoneService = new ZoneService();
-                return zoneService.GetZoneDescription((long)idZone);
+                using (ZoneService zoneService = new ZoneService())
+                {
+                    return zoneService.GetZoneDescription((long)idZone);
+                }
             }
         }
 

@@ -30,10 +30,6 @@ namespace Evolution.ViewModel.Screens
             }
         }
 
-        /// <summary>
-        /// The change notice uses the name "ListLoop", not "ListElems", so bindings to ListElems
-        /// get no notice from this setter.
-        /// </summary>
         public ObservableCollection<LoopViewModel> ListElems
         {
             get { return _ListLoop; }
@@ -42,7 +38,7 @@ namespace Evolution.ViewModel.Screens
                 if (_ListLoop != value)
                 {
                     _ListLoop = value;
-                    RaisePropertyChanged("ListLoop");
+                    RaisePropertyChanged("ListElems");
                 }
             }
         }
@@ -104,12 +100,14 @@ namespace Evolution.ViewModel.Screens
         /// </summary>
         private void GetLoopList()
         {
-            LoopService _service = new LoopService();
-            List<Loop> lisLoops = _service.GetLoopCollection(_networkModel);
-
-            foreach (Loop loop in lisLoops)
+            using (LoopService _service = new LoopService())
             {
-                ListElems.Add(new LoopViewModel { LoopModel = loop });
+                List<Loop> lisLoops = _service.GetLoopCollection(_networkModel);
+
+                foreach (Loop loop in lisLoops)
+                {
+                    ListElems.Add(new LoopViewModel { LoopModel = loop });
+                }
             }
         }
 

@@ -28,8 +28,7 @@ namespace Evolution.ViewModel.Screens
         #region Properties
         
         /// <summary>
-        /// Setting a non-null model appends the three collections again without clearing them.
-        /// Setting it twice doubles the entries.
+        /// Setting a non-null model replaces the three collections with the new model's.
         /// </summary>
         public Network NetworkModel
         {
@@ -42,14 +41,11 @@ namespace Evolution.ViewModel.Screens
                 _networkModel = value;
                 if (_networkModel != null)
                 {
+                    ListNetworkElem.Clear();
                     GetNetworkElemList();
                 }
             }
         }
-        /// <summary>
-        /// panelId, installation, owner and contactPhone are notified with field names in lower
-        /// case, not with these property names.
-        /// </summary>
         public byte PanelId
         {
             get
@@ -61,7 +57,7 @@ namespace Evolution.ViewModel.Screens
                 if (NetworkModel.panelId != value)
                 {
                     NetworkModel.panelId = value;
-                    RaisePropertyChanged("panelId");
+                    RaisePropertyChanged("PanelId");
                 }
             }
         }
@@ -94,7 +90,7 @@ namespace Evolution.ViewModel.Screens
                 if (NetworkModel.installation != value)
                 {
                     NetworkModel.installation = value;
-                    RaisePropertyChanged("installation");
+                    RaisePropertyChanged("Installation");
                 }
             }
         }
@@ -109,7 +105,7 @@ namespace Evolution.ViewModel.Screens
                 if (NetworkModel.owner != value)
                 {
                     NetworkModel.owner = value;
-                    RaisePropertyChanged("owner");
+                    RaisePropertyChanged("Owner");
                 }
             }
         }
@@ -124,7 +120,7 @@ namespace Evolution.ViewModel.Screens
                 if (NetworkModel.contactPhone != value)
                 {
                     NetworkModel.contactPhone = value;
-                    RaisePropertyChanged("contactPhone");
+                    RaisePropertyChanged("ContactPhone");
                 }
             }
         }

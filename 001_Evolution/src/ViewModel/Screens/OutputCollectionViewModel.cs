@@ -41,8 +41,7 @@ namespace Evolution.ViewModel.Screens
                 if (this._ListOutput != value)
                 {
                     this._ListOutput = value;
-                    // The raised name "ListOutput" does not match the property name ListElems.
-                    this.RaisePropertyChanged("ListOutput");
+                    this.RaisePropertyChanged("ListElems");
                 }
             }
         }

@@ -61,8 +61,10 @@ namespace Evolution.ViewModel.Screens
             {
                 long idZone = this.OutputModel.idZone;
                 // Queries the zone service on every read of this property.
-                ZoneService zoneService = new ZoneService();
-                return zoneService.GetZoneDescription((long)idZone);
+                using (ZoneService zoneService = new ZoneService())
+                {
+                    return zoneService.GetZoneDescription((long)idZone);
+                }
             }
         }
 

@@ -56,7 +56,10 @@ namespace Evolution.ViewModel.Screens
         /// </summary>
         public void Update()
         {
-            new ZoneService().UpdateAll();
+            using (ZoneService _serviceZone = new ZoneService())
+            {
+                _serviceZone.UpdateAll();
+            }
         }
 
         /// <summary>

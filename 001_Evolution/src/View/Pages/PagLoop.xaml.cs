@@ -65,7 +65,13 @@ namespace Evolution.View.Pages
             if (_loopViewModel != null)
             {
                 PagLoopViewModel _viewModelToUse = new PagLoopViewModel(_loopViewModel);
-                _viewModelToUse.PointDeleted = (sender, e) => { if (DeletePointAction != null) DeletePointAction(sender, e); };
+                _viewModelToUse.PointDeleted = (sender, e) =>
+                {
+                    if (DeletePointAction != null)
+                    {
+                        DeletePointAction(sender, e);
+                    }
+                };
                 this.DataContext = _viewModelToUse;
                 ViewModelSelected = _viewModelToUse;
             }

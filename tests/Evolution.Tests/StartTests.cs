@@ -33,7 +33,7 @@ namespace Evolution.Tests
             foreach (var dictionary in new[] { "MainWindow.xaml", "MainWindow.es.xaml" })
             {
                 XNamespace x = "http://schemas.microsoft.com/winfx/2006/xaml";
-                var keys = XDocument.Load(SourceFile("001_Evolution/src/Resources/Languages/" + dictionary)).Root.Elements().Select(e => (string)e.Attribute(x + "Key"));
+                var keys = XDocument.Load(SourceFile("Evolution/Resources/Languages/" + dictionary)).Root.Elements().Select(e => (string)e.Attribute(x + "Key"));
                 Assert.All(screens.collection, s => Assert.Contains(s.description.Trim('#'), keys));
             }
         }
@@ -57,7 +57,7 @@ namespace Evolution.Tests
         public void EveryCaptionAViewLooksUpIsInBothOfItsDictionaries()
         {
             XNamespace x = "http://schemas.microsoft.com/winfx/2006/xaml";
-            string src = SourceFile("001_Evolution/src");
+            string src = SourceFile("Evolution");
             var views = Directory.GetFiles(src, "*.xaml", SearchOption.AllDirectories).Where(f => !f.Contains("Languages")).ToList();
             foreach (var dictionary in Directory.GetFiles(Path.Combine(src, "Resources/Languages"), "*.xaml").Where(f => !f.EndsWith(".es.xaml")))
             {

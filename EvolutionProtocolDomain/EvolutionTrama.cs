@@ -46,7 +46,6 @@ namespace EvolutionProtocolDomain
         /// </summary>
         public byte[] GetFrame()
         {
-            byte[] DataFrame = new byte[0];
             int dataLength = 0;
 
             if (Data != null)
@@ -57,7 +56,7 @@ namespace EvolutionProtocolDomain
             // size grows on every call, so calling GetFrame twice on one instance adds the data
             // length twice. The array itself is sized by GetLength.
             size = size + dataLength;
-            DataFrame = new byte[GetLength()];
+            byte[] DataFrame = new byte[GetLength()];
 
             DataFrame[0] = this.node_src;
             DataFrame[1] = this.node_dst;

@@ -18,11 +18,11 @@ namespace EvolutionProtocolDomain.Commands
 
         public Cause() { }
 
-        public Cause(byte _node, bool _set, short origin, byte effectCount)
+        public Cause(byte _node, bool _set, short origin, byte causeCount)
             : base(_node, _set, QueryType.QRY_CAUSE)
         {
             Origin = origin;
-            CauseCount = effectCount;
+            CauseCount = causeCount;
         }
 
         public override byte GetQueryType()
@@ -65,7 +65,7 @@ namespace EvolutionProtocolDomain.Commands
                     // The collection must hold no more than CauseCount entries, or the copy runs
                     // past the array. With fewer entries, the remainder stays zero.
                     foreach (var cause in CauseEntityCollection) {
-                        Array.Copy((Byte[])cause.GetCauseBytes(), 0, d, pos, CommandConfiguration.MAX_CAUSES_LENGTH / 4);
+                        Array.Copy(cause.GetCauseBytes(), 0, d, pos, CommandConfiguration.MAX_CAUSES_LENGTH / 4);
                         pos += CommandConfiguration.MAX_CAUSES_LENGTH / 4;
                     }
                 }
@@ -104,20 +104,18 @@ namespace EvolutionProtocolDomain.Commands
         /// </summary>
         public List<CauseEntity> GetResponseData()
         {
-            var tempDeviceInformations = new List<CauseEntity>();
+            var causes = new List<CauseEntity>();
 
             for (int i = 0; i < CauseCount; i++)
             {
                 Byte[] data = new Byte[CommandConfiguration.MAX_INFORMATION_DEVICE_LENGTH];
                 Array.Copy(Frame.Response, 10 + (i * CommandConfiguration.MAX_INFORMATION_DEVICE_LENGTH), data, 0, CommandConfiguration.MAX_INFORMATION_DEVICE_LENGTH);
 
-                CauseEntity deviceStatusInformation = new CauseEntity(data);
-
-                tempDeviceInformations.Add(deviceStatusInformation);
+                causes.Add(new CauseEntity(data));
 
             }
 
-            return tempDeviceInformations;
+            return causes;
         }
     }
 }

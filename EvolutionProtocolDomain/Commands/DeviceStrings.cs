@@ -31,8 +31,6 @@ namespace EvolutionProtocolDomain.Commands
         public DeviceStrings(byte _node, bool _set, byte _loopId, short _deviceId, byte _deviceCount, List<string> descriptions)
             : base(_node, _set, QueryType.QRY_DEVICE_STRING)
         {
-            Node = _node;
-            Set = _set;
             LoopId = _loopId;
             DeviceId = _deviceId;
             DeviceCount = _deviceCount;
@@ -132,7 +130,7 @@ namespace EvolutionProtocolDomain.Commands
 
                 var description = Encoding.UTF8.GetString(data);
                 // Cuts at the first NUL to drop the zero padding of the fixed 48-byte field.
-                description = description.Split(new char[1])[0];
+                description = description.Split('\0')[0];
                 tempDescriptions.Add(description);
             }
 

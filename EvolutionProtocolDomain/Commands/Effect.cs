@@ -56,11 +56,11 @@ namespace EvolutionProtocolDomain.Commands
         {
             byte[] returnValue = new byte[0];
 
-            if (this.EffectCount <= 16) //16 EFFECTOS
+            if (this.EffectCount <= CommandConfiguration.MAX_EFFECTS_LENGTH)
             {                
                 // Set with entities: 4 header bytes plus 16 per effect, e.g. 3 effects give 52
                 // bytes.
-                short header = (short)(16 * this.EffectCount + 4); //4 del header
+                int header = CommandConfiguration.MAX_EFFECTS_LENGTH * this.EffectCount + 4; //4 del header
                 
                 if ((!this.Set) || EffectEntityCollection==null)
                     header = 4; //Header
@@ -69,11 +69,11 @@ namespace EvolutionProtocolDomain.Commands
                 // of Origin goes first.
                 byte[] originBytes = BitConverter.GetBytes(this.Origin);                
 
-                returnValue = new byte[(int)header];
+                returnValue = new byte[header];
                 returnValue[0] = originBytes[0]; //Origin
                 returnValue[1] = originBytes[1];
                 returnValue[2] = this.EffectCount;
-                returnValue[3] = (byte)0; //Reserved
+                returnValue[3] = 0; //Reserved
 
                 if ((this.Set)&&(this.EffectEntityCollection!=null))
                 {
@@ -84,8 +84,8 @@ namespace EvolutionProtocolDomain.Commands
                     {
                         if (effect != null)
                         {
-                            Array.Copy(effect.GetEffectBytes(), 0, returnValue, startIndex, 16);
-                            startIndex = startIndex + 16;
+                            Array.Copy(effect.GetEffectBytes(), 0, returnValue, startIndex, CommandConfiguration.MAX_EFFECTS_LENGTH);
+                            startIndex = startIndex + CommandConfiguration.MAX_EFFECTS_LENGTH;
                         }
                     }
                 }               

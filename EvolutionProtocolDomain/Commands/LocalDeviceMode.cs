@@ -127,7 +127,5 @@ namespace EvolutionProtocolDomain.Commands
 
             return modes;
         }
-
-        public static int MAX_DESCRIPTIONS = 5;
     }
 }

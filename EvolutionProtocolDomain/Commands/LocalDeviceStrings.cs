@@ -29,8 +29,6 @@ namespace EvolutionProtocolDomain.Commands
         public LocalDeviceStrings(byte _node, bool _set, byte _localId, byte _localCount,List<string> _descriptions)
             : base(_node, _set, QueryType.QRY_LOCAL_DEVICE_STRING)
         {
-            this.Node = _node;
-            this.Set = _set;
             this.Id = _localId;
             this.Count = _localCount;
             this.DescriptionsList = _descriptions;

@@ -21,9 +21,6 @@ namespace EvolutionProtocolDomain.Commands
         public LoopPollMode(byte _node, bool _set, byte _loopId, byte _mode)
             :base(_node, _set, QueryType.QRY_LOOP_POLL_MODE)
         {
-            // Repeats what the base constructor already receives.
-            this.Node = _node;
-            this.Set = _set;
             this.LoopId = _loopId;
             this.Mode = _mode;
         }
@@ -41,11 +38,7 @@ namespace EvolutionProtocolDomain.Commands
 
         public override byte[] GetData()
         {
-            byte[] returnValue = new byte[0];
-
-            returnValue = new byte[] { this.LoopId, this.Mode };
-
-            return returnValue;
+            return new byte[] { this.LoopId, this.Mode };
         }
 
         public override byte[] GetResponse()

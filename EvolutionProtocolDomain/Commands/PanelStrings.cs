@@ -53,10 +53,8 @@ namespace EvolutionProtocolDomain.Commands
 
         public override byte[] GetData()
         {
-            byte[] returnValue = new byte[0];
-
             // The buffer is full size even for a read, which then sends all zeros.
-            returnValue = new byte[CommandConfiguration.MAX_DESCRIPTION_LENGTH * 4];
+            byte[] returnValue = new byte[CommandConfiguration.MAX_DESCRIPTION_LENGTH * 4];
 
             if (this.Set)
             {

@@ -29,12 +29,8 @@ namespace EvolutionProtocolDomain.Commands
 
         public override byte[] GetData()
         {
-            byte[] returnValue = new byte[0];
-
             // Action code 2 with a zero second byte selects the reset.
-            returnValue = new byte[] { 2, 0 };
-
-            return returnValue;
+            return new byte[] { 2, 0 };
         }
 
         public override byte[] GetResponse()

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Text;
 
 namespace EvolutionProtocolDomain.Entities
@@ -76,14 +75,9 @@ namespace EvolutionProtocolDomain.Entities
         {
             CauseEffectType = frame[0];
             Loop = frame[1];
-            var value = BitConverter.ToUInt16(new[] {frame[2], frame[3]}, 0);
+            var value = BitConverter.ToUInt16(frame, 2);
             Port = (ushort)(value >> 12);
             DeviceId = (short)(value & 0x0FFF);
-        }
-
-        private BitArray ByteToBitArray(byte byteToTransform)
-        {
-            return new BitArray(new byte[] { byteToTransform });
         }
     }
 }

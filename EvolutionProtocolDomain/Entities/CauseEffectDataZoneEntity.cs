@@ -5,8 +5,6 @@ namespace EvolutionProtocolDomain.Entities
     /// </summary>
     public class CauseEffectDataZoneEntity : CauseEffectDataEntity
     {
-        private byte[] dataFrame;
-
         public byte CauseEffectType { get; set; }
 
         public byte ZoneStart { get; set; }
@@ -25,7 +23,6 @@ namespace EvolutionProtocolDomain.Entities
 
         public CauseEffectDataZoneEntity(byte[] dataFrame)
         {
-            this.dataFrame = dataFrame;
             SetCauseEffectDataEntity(dataFrame);
         }
 

@@ -49,7 +49,7 @@ namespace EvolutionProtocolDomain.Entities
 
         private void SetProperties(byte[] frame)
         {
-            CauseFlags = BitConverter.ToInt16(new byte[] { frame[0], frame[1] }, 0);
+            CauseFlags = BitConverter.ToInt16(frame, 0);
             Panel = frame[2];
             CauseEffectType = frame[3];
 

@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using EvolutionProtocolDomain.Commands;
 
 namespace EvolutionProtocolDomain.Entities
 {
@@ -41,7 +42,7 @@ namespace EvolutionProtocolDomain.Entities
         public byte[] GetEffectBytes()
         {
             // Sized by the shared constant, but the writes below assume it is at least 16.
-            byte[] _data = new byte[EvolutionProtocolDomain.Commands.CommandConfiguration.MAX_EFFECTS_LENGTH];
+            byte[] _data = new byte[CommandConfiguration.MAX_EFFECTS_LENGTH];
 
             byte[] tempOperationId = BitConverter.GetBytes(OperationId);
             byte[] tempDelayTimeDay = BitConverter.GetBytes(DelayTimeDay);
@@ -79,11 +80,11 @@ namespace EvolutionProtocolDomain.Entities
         /// </summary>
         private void SetProperties(byte[] frame)
         {
-            OperationId = BitConverter.ToInt16(new byte[] { frame[0], frame[1] }, 0);
-            DelayTimeDay = BitConverter.ToInt16(new byte[] { frame[2], frame[3] }, 0);
+            OperationId = BitConverter.ToInt16(frame, 0);
+            DelayTimeDay = BitConverter.ToInt16(frame, 2);
             TotalInput = frame[4];
             IndexInput = frame[5];
-            DelayTimeNight = BitConverter.ToInt16(new byte[] { frame[6], frame[7] }, 0);
+            DelayTimeNight = BitConverter.ToInt16(frame, 6);
             EffectFlags = frame[8];
             Panel = frame[9];
             Operator = frame[10];

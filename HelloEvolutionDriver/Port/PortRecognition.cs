@@ -48,16 +48,16 @@ namespace HelloEvolutionDriver.Port
                 {
                     if (_pattern.Match(_subKeyName).Success)
                     {
-                        RegistryKey _deviceParam = _subKey.OpenSubKey(_subKeyName);
-                        foreach (string _deviceKeyName in _deviceParam.GetSubKeyNames())
+                        RegistryKey _device = _subKey.OpenSubKey(_subKeyName);
+                        foreach (string _instanceName in _device.GetSubKeyNames())
                         {
-                            RegistryKey _deviceKey = _deviceParam.OpenSubKey(_deviceKeyName).OpenSubKey("Device Parameters");
+                            RegistryKey _deviceParameters = _device.OpenSubKey(_instanceName).OpenSubKey("Device Parameters");
                             // Every instance of a matching device that has Device Parameters is
                             // added, including ones not currently plugged in, in registry
                             // enumeration order.
-                            if (_deviceKey != null)
+                            if (_deviceParameters != null)
                             {
-                                _usbDeviceRegistered.Add((string)_deviceKey.GetValue("PortName"));
+                                _usbDeviceRegistered.Add((string)_deviceParameters.GetValue("PortName"));
                             }
                         }
                     }

@@ -39,7 +39,7 @@ namespace HelloEvolutionDriver.Transaction
             // The transport result is ignored; success depends only on the response that was
             // written into the frame.
             controller.ExecuteCommand(_frame.GetFrame(), _frame.GetLength(), out _frame.Response, needAnswer);
-            // Replies of nine bytes or fewer are always treated as failures.
+            // Replies of eight bytes or fewer are always treated as failures.
             if (_frame.Response != null && _frame.Response.Length > 8)
             {
                 // Byte 8 of the reply must echo the frame's query code.

@@ -49,7 +49,7 @@ namespace HelloEvolutionDriver.USB
                         portHandler.Open();
                     }
                 }
-                catch (Exception  _e)
+                catch (Exception _e)
                 {
                     success = false;
                     // Only an already opened port is closed here, so a failure before Open leaves
@@ -180,11 +180,11 @@ namespace HelloEvolutionDriver.USB
             {
 
                 _response = new byte[270];
-                byte[] _longHeader = new byte[0];
+                byte[] _longHeader;
                 success = ReadHeader(out _longHeader);
                 if (success)
                 {
-                    byte[] _longBuffer = new byte[0];
+                    byte[] _longBuffer;
                     // The header is read as a signed 16-bit value, so a length byte pair of 0x00
                     // 0x80 gives -32768 and makes the data array allocation throw.
                     int _longBufferToRead = BitConverter.ToInt16(_longHeader, 0);
@@ -260,27 +260,25 @@ namespace HelloEvolutionDriver.USB
         /// </summary>
         public bool ExecuteCommand(byte[] buffer, int longBuffer, out byte[] output, bool needAnswer)
         {
-            bool sucess = false;
-            byte[] data = new byte[0];
-
-            output = data;
+            bool success = false;
+            output = new byte[0];
             if (needAnswer)
             {
 
-                sucess = Write(buffer, longBuffer);
-                if (sucess)
+                success = Write(buffer, longBuffer);
+                if (success)
                 {
 
                     // The read is attempted only when the whole write succeeded.
-                    sucess &= Read(out output);
+                    success &= Read(out output);
                 }
             }
             else
             {
-                sucess = Write(buffer, longBuffer);
+                success = Write(buffer, longBuffer);
                 System.Threading.Thread.Sleep(5000);
             }
-            return sucess;
+            return success;
         }
     }
 }

@@ -80,24 +80,17 @@ namespace EvolutionClient.EvolutionProtocol
                     {
                         try
                         {
-                            // operationOk is still true on entry here (any earlier false breaks
-                            // out), so the &= gives the same result as a plain assignment; one
-                            // false answer ends the run.
-                            operationOk &= transaction.ExecuteCommand(command.GetFrame(), command.GetNeedAnswer());
+                            // One false answer ends the run.
+                            operationOk = transaction.ExecuteCommand(command.GetFrame(), command.GetNeedAnswer());
                             if (!operationOk)
                             {
-                                var commandType = command.GetQueryType();
-                                string errorMessage = string.Format("Error at panel executing command type {0}.", commandType.ToString());
-                                Messages.Add(errorMessage);
-                                operationOk = false;
+                                Messages.Add(string.Format("Error at panel executing command type {0}.", command.GetQueryType()));
                                 break;
                             }
                         }
                         catch (Exception ex)
                         {
-                            var commandType = command.GetQueryType();
-                            string errorMessage = string.Format("Error executing command type {0}. \r\n\r\n Error:{1}", commandType.ToString(), ex.Message);
-                            Messages.Add(errorMessage);
+                            Messages.Add(string.Format("Error executing command type {0}. \r\n\r\n Error:{1}", command.GetQueryType(), ex.Message));
                             operationOk = false;
                             break;
                         }
@@ -109,8 +102,7 @@ namespace EvolutionClient.EvolutionProtocol
                 }
                 else
                 {
-                    string errorMessage = string.Format("There was problems connecting to Panel");
-                    Messages.Add(errorMessage);
+                    Messages.Add("There was problems connecting to Panel");
                     operationOk = false;
                 }
             }

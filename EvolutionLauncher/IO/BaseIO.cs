@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using EvolutionLauncher.Interfaces;
 
 namespace EvolutionLauncher.IO
 {
@@ -13,35 +14,35 @@ namespace EvolutionLauncher.IO
         public String VID { get; set; }
         public String PID { get; set; }
         public Boolean Set { get; set; }
-        public List<EvolutionLauncher.Interfaces.ILauncherMessaging> Suscriptors { get; set; }
+        public List<ILauncherMessaging> Subscribers { get; set; }
         public List<String> Messages { get; set; }
 
 
         public BaseIO()
         {
-            InitTest();
+            InitDefaults();
         }
         /// <summary>
         /// The given subscriber is added as passed; a null here would make every later Notify
         /// throw.
         /// </summary>
-        public BaseIO(EvolutionLauncher.Interfaces.ILauncherMessaging _defaultSuscriptor)
+        public BaseIO(ILauncherMessaging _defaultSubscriber)
         {
-            InitTest();
-            Suscriptors.Add(_defaultSuscriptor);
+            InitDefaults();
+            Subscribers.Add(_defaultSubscriber);
         }
 
-        private void InitTest()
+        private void InitDefaults()
         {
             this.Messages = new List<string>();
-            this.Suscriptors = new List<EvolutionLauncher.Interfaces.ILauncherMessaging>();
+            this.Subscribers = new List<ILauncherMessaging>();
             this.VID = "FFFF";
             this.PID = "0005";
         }
 
         protected void Notify(List<String> _messages)
         {
-            this.Suscriptors.ForEach(x => x.NewMessages(_messages));
+            this.Subscribers.ForEach(x => x.NewMessages(_messages));
         }
         /// <summary>
         /// Wraps a single message in a new list so subscribers always receive a list.
@@ -50,7 +51,7 @@ namespace EvolutionLauncher.IO
         {
             List<String> messages = new List<string>();
             messages.Add(_message);
-            this.Suscriptors.ForEach(x => x.NewMessages(messages));
+            this.Subscribers.ForEach(x => x.NewMessages(messages));
         }
     }
 }

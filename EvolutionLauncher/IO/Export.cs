@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using EvolutionLauncher.Interfaces;
 using EvolutionProtocolDomain.Interfaces;
 
 using EvolutionMapper.Zones;
@@ -20,8 +21,8 @@ namespace EvolutionLauncher.IO
         {
             Set = true;
         }
-        public Export(EvolutionLauncher.Interfaces.ILauncherMessaging _defaultSuscriptor)
-            : base(_defaultSuscriptor)
+        public Export(ILauncherMessaging _defaultSubscriber)
+            : base(_defaultSubscriber)
         {
             Set = true;
         }

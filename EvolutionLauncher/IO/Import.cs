@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using EvolutionLauncher.Interfaces;
 using System.Xml.Serialization;
 
 using EvolutionProtocolDomain.Interfaces;
@@ -28,8 +29,8 @@ namespace EvolutionLauncher.IO
         {
             Set = false;
         }
-        public Import(EvolutionLauncher.Interfaces.ILauncherMessaging _defaultSuscriptor)
-            : base(_defaultSuscriptor)
+        public Import(ILauncherMessaging _defaultSubscriber)
+            : base(_defaultSubscriber)
         {
             Set = false;
         }
@@ -84,8 +85,7 @@ namespace EvolutionLauncher.IO
                     catch (Exception ex)
                     {
                         result = false;
-                        String errorMessage = String.Format("Error setting objects. Error:{0}", ex.Message);
-                        this.Messages.Add(errorMessage);
+                        this.Messages.Add(String.Format("Error setting objects. Error:{0}", ex.Message));
                     }
                 }
                 else
@@ -123,9 +123,8 @@ namespace EvolutionLauncher.IO
         private void ResetModel(String fileName)
         {
             EntityModel.CloseModel();
-            // Both branches of the conditional yield fileName, so an empty name asks for the
-            // default connection.
-            EntityModel.InitModel(ModelConfig.GetConnectionString(((fileName != String.Empty) ? fileName : String.Empty)));
+            // An empty name asks for the default connection.
+            EntityModel.InitModel(ModelConfig.GetConnectionString(fileName));
         }
         
         /// <summary>

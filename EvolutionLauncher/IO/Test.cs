@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using EvolutionLauncher.Interfaces;
 using System.Linq;
 
 using EvolutionProtocolDomain.Commands;
@@ -16,8 +17,8 @@ namespace EvolutionLauncher.IO
         {
             
         }
-        public Test(EvolutionLauncher.Interfaces.ILauncherMessaging _defaultSuscriptor)
-            : base(_defaultSuscriptor)
+        public Test(ILauncherMessaging _defaultSubscriber)
+            : base(_defaultSubscriber)
         {
         
         }

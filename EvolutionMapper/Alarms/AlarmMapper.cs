@@ -267,30 +267,30 @@ namespace EvolutionMapper.Alarms
                     // same operation data.
                     EffectEntity actualEffect = totaleffectEntities.Where(x => x.OperationId == operationId).FirstOrDefault();
 
-                    CauseEffectDataEntity.DataOutput efectdata = actualEffect.Data.GetDataOutput();
+                    CauseEffectDataEntity.DataOutput effectData = actualEffect.Data.GetDataOutput();
 
-                    effectObj.idDevice = efectdata.entityId;
-                    effectObj.Port = efectdata.port;
-                    effectObj.LastId = efectdata.lastId;
+                    effectObj.idDevice = effectData.entityId;
+                    effectObj.Port = effectData.port;
+                    effectObj.LastId = effectData.lastId;
 
                     // Effect type 1 on the panel is stored as device type 6; GetWriteEffectCommand
                     // reverses this.
                     effectObj.deviceType = actualEffect.CauseEffectType == 1 ? (byte)6 : actualEffect.CauseEffectType;
 
                     //Here obtains the idcausecatalog
-                    effectObj.idCauseEffectCatalog = operService.GetCauseEffectCatalogId(efectdata.causeEffectValue, effectObj.deviceType, (byte)2);
+                    effectObj.idCauseEffectCatalog = operService.GetCauseEffectCatalogId(effectData.causeEffectValue, effectObj.deviceType, 2);
 
-                    Operation obj = new Operation();
+                    Operation operation = new Operation();
 
-                    obj.id = operationId;
-                    obj.operationId = countIndex;
+                    operation.id = operationId;
+                    operation.operationId = countIndex;
 
-                    obj.dayTimer = actualEffect.DelayTimeDay;
-                    obj.nightTimer = actualEffect.DelayTimeNight;
-                    obj.flagEffects = actualEffect.EffectFlags;
+                    operation.dayTimer = actualEffect.DelayTimeDay;
+                    operation.nightTimer = actualEffect.DelayTimeNight;
+                    operation.flagEffects = actualEffect.EffectFlags;
 
                     // Panel operator 2 is stored as 0; GetWriteEffectCommand maps 0 back to 2.
-                    obj.operatorItem = actualEffect.Operator == 2 ? (byte)0 : (byte)actualEffect.Operator;
+                    operation.operatorItem = actualEffect.Operator == 2 ? (byte)0 : actualEffect.Operator;
 
                     List<OperationCausesCollection> causesToSave = new List<OperationCausesCollection>();
 
@@ -302,18 +302,18 @@ namespace EvolutionMapper.Alarms
                     {
                         OperationCausesCollection co = new OperationCausesCollection();
                         co.idOperation = operationId;
-                        CauseEffectDataEntity.DataOutput causedata = cause.Data.GetDataOutput();
+                        CauseEffectDataEntity.DataOutput causeData = cause.Data.GetDataOutput();
 
-                        co.idDevice = causedata.entityId;
-                        co.Port = causedata.port;
-                        co.LastId = causedata.lastId;
+                        co.idDevice = causeData.entityId;
+                        co.Port = causeData.port;
+                        co.LastId = causeData.lastId;
 
                         // Cause type 1 on the panel is stored as device type 5;
                         // GetWriteCauseCommand reverses this.
                         co.deviceType = cause.CauseEffectType == 1 ? (byte)5 : cause.CauseEffectType;
 
                         //Here obtains the idcausecatalog
-                        co.idCauseEffectCatalog = operService.GetCauseEffectCatalogId(causedata.causeEffectValue, co.deviceType, 1);
+                        co.idCauseEffectCatalog = operService.GetCauseEffectCatalogId(causeData.causeEffectValue, co.deviceType, 1);
 
 
                         // Duplicate causes with the same device, type and catalog entry are saved
@@ -323,7 +323,7 @@ namespace EvolutionMapper.Alarms
 
                     }
 
-                    operService.AddOperation(obj, effectObj, causesToSave);
+                    operService.AddOperation(operation, effectObj, causesToSave);
 
                     countIndex++;
 
@@ -592,22 +592,19 @@ namespace EvolutionMapper.Alarms
 
             command.CauseEntityCollection = new List<CauseEntity>();
 
-            System.Collections.IEnumerator enumerator = operation.OperationCausesCollection.GetEnumerator();
-
-            while (enumerator.MoveNext())
+            foreach (OperationCausesCollection operationCauses in operation.OperationCausesCollection)
             {
-                OperationCausesCollection operationCauses = (OperationCausesCollection)enumerator.Current;
                 CauseEntity entity = new CauseEntity();
                 entity.Panel = _node;
                 entity.CauseFlags = 0;
                 // Stored device type 5 goes back to panel type 1.
-                entity.CauseEffectType = operationCauses.deviceType == (byte)5 ? (byte)1 : operationCauses.deviceType;
+                entity.CauseEffectType = operationCauses.deviceType == 5 ? (byte)1 : operationCauses.deviceType;
 
 
 
-                byte idcauclog = new OperationService().GetCauseEffectCatalogValue(operationCauses.idCauseEffectCatalog);
+                byte catalogValue = new OperationService().GetCauseEffectCatalogValue(operationCauses.idCauseEffectCatalog);
 
-                entity.Data = CauseTypeFactory.CreateCauseEffectEntity(entity.CauseEffectType, operationCauses.idDevice, operationCauses.LastId, operationCauses.Port, idcauclog);
+                entity.Data = CauseTypeFactory.CreateCauseEffectEntity(entity.CauseEffectType, operationCauses.idDevice, operationCauses.LastId, operationCauses.Port, catalogValue);
 
                 command.CauseEntityCollection.Add(entity);
             }
@@ -650,9 +647,9 @@ namespace EvolutionMapper.Alarms
                 effect.TotalInput = totalEffects;
                 effect.IndexInput = i;
 
-                byte idcauclog = new OperationService().GetCauseEffectCatalogValue(operation.OperationEffects.FirstOrDefault().idCauseEffectCatalog);
+                byte catalogValue = new OperationService().GetCauseEffectCatalogValue(operation.OperationEffects.FirstOrDefault().idCauseEffectCatalog);
            
-                effect.Data = CauseTypeFactory.CreateCauseEffectEntity(effect.CauseEffectType, operation.OperationEffects.FirstOrDefault().idDevice, operation.OperationEffects.FirstOrDefault().LastId, operation.OperationEffects.FirstOrDefault().Port, idcauclog);
+                effect.Data = CauseTypeFactory.CreateCauseEffectEntity(effect.CauseEffectType, operation.OperationEffects.FirstOrDefault().idDevice, operation.OperationEffects.FirstOrDefault().LastId, operation.OperationEffects.FirstOrDefault().Port, catalogValue);
 
                 command.EffectEntityCollection.Add(effect);
             }

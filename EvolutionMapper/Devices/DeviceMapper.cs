@@ -7,11 +7,13 @@ namespace EvolutionMapper.Devices
     using EvolutionMapper.Interfaces;
     using EvolutionProtocolDomain.Commands;
     using EvolutionProtocolDomain.Entities;
+    using EvolutionData.Model;
+    using EvolutionData.ModelClass;
+    using EvolutionData.Services.InventoryService;
+    using EvolutionData.Services.LoopService;
+    using EvolutionData.Services.PointService;
+    using EvolutionProtocolDomain;
 
-    using EvCommands = EvolutionProtocolDomain.Commands;
-    using EvServices = EvolutionData.Services;
-    using EvModel = EvolutionData.Model;
-    using EvEntity = EvolutionProtocolDomain.Entities;
 
     /// <summary>
     /// Descripción breve de DeviceMapper.
@@ -23,9 +25,9 @@ namespace EvolutionMapper.Devices
         }
 
         #region ICommandMapper Members
-        public List<EvolutionProtocolDomain.Interfaces.ICommandData> GetCommand(byte _node, bool _set)
+        public List<ICommandData> GetCommand(byte _node, bool _set)
         {
-            List<EvolutionProtocolDomain.Interfaces.ICommandData> lstCommands = new List<EvolutionProtocolDomain.Interfaces.ICommandData>();
+            List<ICommandData> lstCommands = new List<ICommandData>();
 
             if (_set)
             {
@@ -39,16 +41,16 @@ namespace EvolutionMapper.Devices
             return lstCommands;
         }
 
-        public bool SetCommand(List<EvolutionProtocolDomain.Interfaces.ICommandData> _lstReaded)
+        public bool SetCommand(List<ICommandData> _lstReaded)
         {
             bool result = true;
-            if (EvolutionData.ModelClass.EntityModel.InitModel())
+            if (EntityModel.InitModel())
             {
-                EvolutionData.Services.PointService.PointService pointService = new EvolutionData.Services.PointService.PointService();
+                PointService pointService = new PointService();
 
                 // Creates a database point for every device position the panel reports with a
                 // non-zero type.
-                List<EvolutionData.Model.Point> lstPointsToProcess = ReadDeviceInformation(_lstReaded, pointService);
+                List<Point> lstPointsToProcess = ReadDeviceInformation(_lstReaded, pointService);
                 
                 //Procesamiento de descripciones.
                 if (lstPointsToProcess.Count > 0)
@@ -56,12 +58,12 @@ namespace EvolutionMapper.Devices
                     int deviceIndex = 0;
                     // Texts from all answers are joined in arrival order, so the string answers
                     // must come in ascending position order with no gaps.
-                    string[] arrDescriptions = new string[EvCommands.CommandConfiguration.MAX_DEVICE_LENGTH];
+                    string[] arrDescriptions = new string[CommandConfiguration.MAX_DEVICE_LENGTH];
 
-                    List<EvolutionProtocolDomain.Interfaces.ICommandData> deviceDescriptions =
-                        _lstReaded.FindAll(x => x.GetQueryType() == EvolutionProtocolDomain.QueryType.QRY_DEVICE_STRING);
+                    List<ICommandData> deviceDescriptions =
+                        _lstReaded.FindAll(x => x.GetQueryType() == QueryType.QRY_DEVICE_STRING);
 
-                    foreach (EvolutionProtocolDomain.Commands.DeviceStrings ds in deviceDescriptions)
+                    foreach (DeviceStrings ds in deviceDescriptions)
                     {
                         List<string> deviceStringList = ds.GetResponseData();
 
@@ -103,14 +105,14 @@ namespace EvolutionMapper.Devices
         /// The order matters: texts first, then poll mode 0x00, then the full device table, then
         /// poll mode 0x02, then a reset.
         /// </summary>
-        private List<EvolutionProtocolDomain.Interfaces.ICommandData> GetWriteCommand(byte _node)
+        private List<ICommandData> GetWriteCommand(byte _node)
         {
-            List<EvolutionProtocolDomain.Interfaces.ICommandData> lstCommands = new List<EvolutionProtocolDomain.Interfaces.ICommandData>();
+            List<ICommandData> lstCommands = new List<ICommandData>();
 
-            EvolutionData.ModelClass.EntityModel.InitModel();
-            EvolutionData.Services.PointService.PointService pointService = new EvolutionData.Services.PointService.PointService();
+            EntityModel.InitModel();
+            PointService pointService = new PointService();
 
-            List<EvolutionData.Model.Point> pointList = pointService.GetPointCollection(_node);
+            List<Point> pointList = pointService.GetPointCollection(_node);
 
             #region ------------- INICIO DEL PROCESO DE REGRABADO DE LA TABLA DE DISPOSITIVOS ------------
 
@@ -132,7 +134,7 @@ namespace EvolutionMapper.Devices
 
             #region C Reset de dispositivos.
 
-            lstCommands.Add(new EvolutionProtocolDomain.Commands.Reset(
+            lstCommands.Add(new Reset(
                 _node
             ));
 
@@ -147,27 +149,27 @@ namespace EvolutionMapper.Devices
         /// <summary>
         /// Writes five fixed test devices with generated names instead of database contents.
         /// </summary>
-        private List<EvolutionProtocolDomain.Interfaces.ICommandData> GetWriteCommandTest(byte _node)
+        private List<ICommandData> GetWriteCommandTest(byte _node)
         {
-            List<EvolutionProtocolDomain.Interfaces.ICommandData> lstCommands = new List<EvolutionProtocolDomain.Interfaces.ICommandData>();
+            List<ICommandData> lstCommands = new List<ICommandData>();
 
-            EvolutionData.ModelClass.EntityModel.InitModel();
-            EvolutionData.Services.PointService.PointService pointService = new EvolutionData.Services.PointService.PointService();
+            EntityModel.InitModel();
+            PointService pointService = new PointService();
 
-            List<EvolutionData.Model.Point> pointList= pointService.GetPointCollection(_node);
+            List<Point> pointList= pointService.GetPointCollection(_node);
 
             #region ------------- INICIO DEL PROCESO DE REGRABADO DE LA TABLA DE DISPOSITIVOS ------------
 
             #region A. Dispositivos
 
-            EvolutionProtocolDomain.Commands.LoopPollMode loopPollMode = new EvolutionProtocolDomain.Commands.LoopPollMode(
+            LoopPollMode loopPollMode = new LoopPollMode(
                 _node,
                 true,
                 0,
                 0
             );
 
-            EvolutionProtocolDomain.Commands.DeviceStrings deviceStrings = new EvolutionProtocolDomain.Commands.DeviceStrings(
+            DeviceStrings deviceStrings = new DeviceStrings(
                 _node,
                 true,
                 0,
@@ -184,7 +186,7 @@ namespace EvolutionMapper.Devices
 
             #region B. Dispositivos.
 
-            EvolutionProtocolDomain.Commands.DeviceInformation deviceInfo = new EvolutionProtocolDomain.Commands.DeviceInformation(
+            DeviceInformation deviceInfo = new DeviceInformation(
                 _node,
                 true,
                 0,
@@ -193,7 +195,7 @@ namespace EvolutionMapper.Devices
             );
 
             //<-- Detector de humo fotoelectrico
-            deviceInfo.DeviceInfoCollection.Add(new EvolutionProtocolDomain.Entities.DeviceInformationEntity(
+            deviceInfo.DeviceInfoCollection.Add(new DeviceInformationEntity(
                 1, //Comienza en 1
                 3, //Monismoke
                 0, //Zona 1
@@ -202,7 +204,7 @@ namespace EvolutionMapper.Devices
             ));
 
             //<-- Detector de temperatura fija
-            deviceInfo.DeviceInfoCollection.Add(new EvolutionProtocolDomain.Entities.DeviceInformationEntity(
+            deviceInfo.DeviceInfoCollection.Add(new DeviceInformationEntity(
                 2, //Comienza en 1
                 4, //CTemp
                 1, //Zona 2
@@ -211,7 +213,7 @@ namespace EvolutionMapper.Devices
             ));
 
             //<-- Pull station
-            deviceInfo.DeviceInfoCollection.Add(new EvolutionProtocolDomain.Entities.DeviceInformationEntity(
+            deviceInfo.DeviceInfoCollection.Add(new DeviceInformationEntity(
                 3, //Comienza en 1
                 9, //SPull
                 2, //Zona 3
@@ -220,7 +222,7 @@ namespace EvolutionMapper.Devices
             ));
 
             //<-- Strobo blanco 
-            deviceInfo.DeviceInfoCollection.Add(new EvolutionProtocolDomain.Entities.DeviceInformationEntity(
+            deviceInfo.DeviceInfoCollection.Add(new DeviceInformationEntity(
                 4, //Comienza en 1
                 6, //IWht
                 3, //Zona 4
@@ -229,7 +231,7 @@ namespace EvolutionMapper.Devices
             ));
 
             //<-- Strobo rojo 
-            deviceInfo.DeviceInfoCollection.Add(new EvolutionProtocolDomain.Entities.DeviceInformationEntity(
+            deviceInfo.DeviceInfoCollection.Add(new DeviceInformationEntity(
                 5, //Comienza en 1
                 7, //IRed
                 4, //Zona 5
@@ -240,14 +242,14 @@ namespace EvolutionMapper.Devices
             #endregion
 
 
-            EvolutionProtocolDomain.Commands.LoopPollMode loopPollModePolling = new EvolutionProtocolDomain.Commands.LoopPollMode(
+            LoopPollMode loopPollModePolling = new LoopPollMode(
                 _node,
                 true,
                 0,
                 2
             );
 
-            EvolutionProtocolDomain.Commands.Reset reset = new EvolutionProtocolDomain.Commands.Reset(
+            Reset reset = new Reset(
                 _node
             );
 
@@ -262,9 +264,9 @@ namespace EvolutionMapper.Devices
             return lstCommands;
         }
 
-        private EvolutionProtocolDomain.Interfaces.ICommandData GetLoopPoolMode(byte _node, byte _mode)
+        private ICommandData GetLoopPoolMode(byte _node, byte _mode)
         {
-            return new EvolutionProtocolDomain.Commands.LoopPollMode(
+            return new LoopPollMode(
                 _node,
                 true,
                 0,
@@ -275,13 +277,13 @@ namespace EvolutionMapper.Devices
         /// <summary>
         /// Slots are indexed by pointId - 1; a pointId of 0 or above MAX_DEVICE_LENGTH throws.
         /// </summary>
-        private List<EvolutionProtocolDomain.Interfaces.ICommandData> GetDeviceStringsCommand(byte _node, List<EvolutionData.Model.Point> _devices)
+        private List<ICommandData> GetDeviceStringsCommand(byte _node, List<Point> _devices)
         {
-            List<EvolutionProtocolDomain.Interfaces.ICommandData> lstCommands = new List<EvolutionProtocolDomain.Interfaces.ICommandData>();
+            List<ICommandData> lstCommands = new List<ICommandData>();
 
-            string[] pointDescriptions = new string[EvCommands.CommandConfiguration.MAX_DEVICE_LENGTH];
+            string[] pointDescriptions = new string[CommandConfiguration.MAX_DEVICE_LENGTH];
 
-            foreach (EvolutionData.Model.Point point in _devices)
+            foreach (Point point in _devices)
             {
                 pointDescriptions[point.pointId - 1] = point.pointText;
             }
@@ -294,7 +296,7 @@ namespace EvolutionMapper.Devices
 
                 if (pointDescriptions.Length - i < 5) desiredLength = (byte)(pointDescriptions.Length - i);
 
-                EvolutionProtocolDomain.Commands.DeviceStrings devStr = new EvolutionProtocolDomain.Commands.DeviceStrings(
+                DeviceStrings devStr = new DeviceStrings(
                     _node,
                     true, //Siempre es true
                     0,
@@ -334,31 +336,31 @@ namespace EvolutionMapper.Devices
         /// Sends the whole table in blocks of 32: database devices fill positions in list order,
         /// and every remaining slot gets an inactive auto-select entry in zone index 0.
         /// </summary>
-        private List<EvolutionProtocolDomain.Interfaces.ICommandData> GetDeviceInfoCommands(byte _node, List<EvolutionData.Model.Point> _devices)
+        private List<ICommandData> GetDeviceInfoCommands(byte _node, List<Point> _devices)
         {
-            List<EvolutionProtocolDomain.Interfaces.ICommandData> lstCommands = new List<EvolutionProtocolDomain.Interfaces.ICommandData>();
+            List<ICommandData> lstCommands = new List<ICommandData>();
 
-            List<EvolutionProtocolDomain.Entities.DeviceInformationEntity> informationList =
+            List<DeviceInformationEntity> informationList =
                 new List<DeviceInformationEntity>();
 
             // Database zone ids are one-based and the panel's zero-based, so zone 3 is sent as 2;
             // the option values are read with .Value, which throws when they are null.
             _devices.ForEach(x => informationList.Add(new DeviceInformationEntity(
                 x.pointId,
-                (byte)x.PointType.pointTypeId,
+                x.PointType.pointTypeId,
                 (byte)(x.Zone.zoneId - 1),
-                (byte)1, //<-- Siempre Activos
+                1, //<-- Siempre Activos
                 (byte)x.deviceOptions.Value,
                 (byte)x.sounderOptions.Value,
                 (byte)x.generalFlags.Value
             )));
 
             #region GetDeviceInformation.
-            for (int i = 0; i < EvolutionProtocolDomain.Commands.CommandConfiguration.MAX_DEVICE_LENGTH; i += 32)
+            for (int i = 0; i < CommandConfiguration.MAX_DEVICE_LENGTH; i += 32)
             {
                 #region Proceso de aggregado de commandos de Dispositivos y Forzado de modo de Zonas.
 
-                EvolutionProtocolDomain.Commands.DeviceInformation deviceInfoCommand = new EvolutionProtocolDomain.Commands.DeviceInformation(
+                DeviceInformation deviceInfoCommand = new DeviceInformation(
                     _node,      //<-- IN
                     true,       //<-- Siempre
                     0,          //<-- Siempre
@@ -367,7 +369,7 @@ namespace EvolutionMapper.Devices
                 );
 
                 int index;
-                for (index = 0; index < 32 && i + index < EvolutionProtocolDomain.Commands.CommandConfiguration.MAX_DEVICE_LENGTH; index++)
+                for (index = 0; index < 32 && i + index < CommandConfiguration.MAX_DEVICE_LENGTH; index++)
                 {
                     // Entries are placed by list position, not by pointId, so the list order
                     // decides which slot each device takes.
@@ -379,7 +381,7 @@ namespace EvolutionMapper.Devices
                     {
                         //<-- Se envian valores default para completar la tabla.
                         // Filler ids are one-based, as the texts' "Point n".
-                        deviceInfoCommand.DeviceInfoCollection.Add(new EvolutionProtocolDomain.Entities.DeviceInformationEntity(
+                        deviceInfoCommand.DeviceInfoCollection.Add(new DeviceInformationEntity(
                             (short)(i + index + 1),
                             0, //Auto-select
                             0, //Siempre en zona 1
@@ -406,23 +408,23 @@ namespace EvolutionMapper.Devices
         /// Reads the full device table in blocks of 32, then all texts in blocks of five; the last
         /// block of each asks only for what is left.
         /// </summary>
-        private List<EvolutionProtocolDomain.Interfaces.ICommandData> GetReadCommand(byte _node)
+        private List<ICommandData> GetReadCommand(byte _node)
         {
-            List<EvolutionProtocolDomain.Interfaces.ICommandData> lstCommands = new List<EvolutionProtocolDomain.Interfaces.ICommandData>();
+            List<ICommandData> lstCommands = new List<ICommandData>();
 
             #region GetDeviceInformation.
-            for (int i = 0; i < EvolutionProtocolDomain.Commands.CommandConfiguration.MAX_DEVICE_LENGTH; i += 32)
+            for (int i = 0; i < CommandConfiguration.MAX_DEVICE_LENGTH; i += 32)
             {
                 byte desiredLength = 32;
 
-                // With MAX_DEVICE_LENGTH 99, blocks start at 0, 32, 64 and 96, and the last one
-                // asks for 3.
-                if (i + 32 > EvolutionProtocolDomain.Commands.CommandConfiguration.MAX_DEVICE_LENGTH)
+                // With MAX_DEVICE_LENGTH 254, blocks start at 0, 32, ... 224, and the last one
+                // asks for 30.
+                if (i + 32 > CommandConfiguration.MAX_DEVICE_LENGTH)
                 {
-                    desiredLength = (byte)(EvolutionProtocolDomain.Commands.CommandConfiguration.MAX_DEVICE_LENGTH - i);
+                    desiredLength = (byte)(CommandConfiguration.MAX_DEVICE_LENGTH - i);
                 }
 
-                EvolutionProtocolDomain.Commands.DeviceInformation deviceInfoCommand = new EvolutionProtocolDomain.Commands.DeviceInformation(
+                DeviceInformation deviceInfoCommand = new DeviceInformation(
                     _node,      //<-- IN
                     false,      //<-- IN
                     0,          //<-- Siempre
@@ -438,15 +440,15 @@ namespace EvolutionMapper.Devices
 
             byte deviceDescLength = 5;
 
-            for (int i = 0; i < EvolutionProtocolDomain.Commands.CommandConfiguration.MAX_DEVICE_LENGTH; i += 5)
+            for (int i = 0; i < CommandConfiguration.MAX_DEVICE_LENGTH; i += 5)
             {
-                if (EvolutionProtocolDomain.Commands.CommandConfiguration.MAX_DEVICE_LENGTH - i < 5)
+                if (CommandConfiguration.MAX_DEVICE_LENGTH - i < 5)
                 {
-                    deviceDescLength = (byte)(EvolutionProtocolDomain.Commands.CommandConfiguration.MAX_DEVICE_LENGTH - i);
+                    deviceDescLength = (byte)(CommandConfiguration.MAX_DEVICE_LENGTH - i);
                 }
 
                 // Text positions start at 1 while device information offsets start at 0.
-                EvolutionProtocolDomain.Commands.DeviceStrings deviceStrings = new EvolutionProtocolDomain.Commands.DeviceStrings(
+                DeviceStrings deviceStrings = new DeviceStrings(
                     _node,      //<-- IN
                     false,      //<-- Read
                     0,          //<-- Siempre
@@ -461,17 +463,17 @@ namespace EvolutionMapper.Devices
             return lstCommands;
         }
 
-        private List<EvolutionData.Model.Point> ReadDeviceInformation(List<EvolutionProtocolDomain.Interfaces.ICommandData> _lstReaded,
-            EvolutionData.Services.PointService.PointService pointService)
+        private List<Point> ReadDeviceInformation(List<ICommandData> _lstReaded,
+            PointService pointService)
         {
-            List<EvolutionData.Model.Point> lstPointsToProcess = new List<EvolutionData.Model.Point>();
+            List<Point> lstPointsToProcess = new List<Point>();
 
-            List<EvolutionProtocolDomain.Interfaces.ICommandData> devicesInfo =
-                    _lstReaded.FindAll(x => x.GetQueryType() == EvolutionProtocolDomain.QueryType.QRY_DEVICE_INFORMATION);
+            List<ICommandData> devicesInfo =
+                    _lstReaded.FindAll(x => x.GetQueryType() == QueryType.QRY_DEVICE_INFORMATION);
 
             // Only positions with a non-zero device type become points; type 0 marks an empty
             // slot.
-            foreach (EvolutionProtocolDomain.Commands.DeviceInformation di in devicesInfo)
+            foreach (DeviceInformation di in devicesInfo)
             {
                 //Aquí lees solo aquellos dispositivos que están activos.
                 di.GetResponseData()
@@ -490,18 +492,18 @@ namespace EvolutionMapper.Devices
         /// Saves a point on loop 1 with an empty text, since texts are filled in later from the
         /// string answers, and adds one to the stock count for its type.
         /// </summary>
-        private EvolutionData.Model.Point AddNewPoint(EvolutionProtocolDomain.Entities.DeviceInformationEntity deviceToInsert)
+        private Point AddNewPoint(DeviceInformationEntity deviceToInsert)
         {
-            EvolutionData.Services.PointService.PointService pointService = new EvolutionData.Services.PointService.PointService();
-            EvolutionData.Services.LoopService.LoopService loopService = new EvolutionData.Services.LoopService.LoopService();
-            EvolutionData.Services.InventoryService.InventoryService inventoryService = new EvolutionData.Services.InventoryService.InventoryService();
+            PointService pointService = new PointService();
+            LoopService loopService = new LoopService();
+            InventoryService inventoryService = new InventoryService();
 
             // The device type from the panel is mapped to the database point type id before
             // anything is stored.
             byte pointType = (byte)pointService.GetPointTypeId(deviceToInsert.DeviceType);
 
             //Se carga el nuevo dispositivo en la tabla de punto.
-            EvolutionData.Model.Point newPoint = pointService.AddNewPoint(
+            Point newPoint = pointService.AddNewPoint(
                 deviceToInsert.DeviceId,                //El puntoID de la posición
                 loopService.GetIdLoop(1),               //El loop de comunicación
                 pointType,                              //El ID del tipo de dispositivo

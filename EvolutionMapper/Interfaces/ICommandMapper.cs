@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using EvolutionProtocolDomain.Interfaces;
 
 namespace EvolutionMapper.Interfaces
 {
@@ -8,11 +9,11 @@ namespace EvolutionMapper.Interfaces
     public interface ICommandMapper
     {
        
-            List<EvolutionProtocolDomain.Interfaces.ICommandData> GetCommand(byte _node, bool _set);
+            List<ICommandData> GetCommand(byte _node, bool _set);
             /// <summary>
             /// Returns whether the read-back commands were saved.
             /// </summary>
-            bool SetCommand(List<EvolutionProtocolDomain.Interfaces.ICommandData> _lstReaded);
+            bool SetCommand(List<ICommandData> _lstReaded);
 
 
     }

@@ -3,11 +3,14 @@ namespace EvolutionMapper.LocalDevice
     using System;
     using System.Collections.Generic;
     using EvolutionMapper.Interfaces;
+    using EvolutionData.Model;
+    using EvolutionData.ModelClass;
+    using EvolutionData.Services.InputService;
+    using EvolutionData.Services.OutputService;
+    using EvolutionProtocolDomain;
+    using EvolutionProtocolDomain.Commands;
+    using EvolutionProtocolDomain.Interfaces;
 
-    using EvCommands = EvolutionProtocolDomain.Commands;
-    using EvServices = EvolutionData.Services;
-    using EvModel = EvolutionData.Model;
-    using EvEntity = EvolutionProtocolDomain.Entities;
 
     /// <summary>
     /// Descripción breve de LocalDeviceMapper
@@ -19,9 +22,9 @@ namespace EvolutionMapper.LocalDevice
         }
 
         #region ICommandMapper Members
-        public List<EvolutionProtocolDomain.Interfaces.ICommandData> GetCommand(byte _node, bool _set)
+        public List<ICommandData> GetCommand(byte _node, bool _set)
         {
-            List<EvolutionProtocolDomain.Interfaces.ICommandData> lstCommands = new List<EvolutionProtocolDomain.Interfaces.ICommandData>();
+            List<ICommandData> lstCommands = new List<ICommandData>();
 
             if (_set)
             {
@@ -39,23 +42,23 @@ namespace EvolutionMapper.LocalDevice
         /// Fixed layout for both answers: positions 0 and 1 are the two inputs, 2 and 3 the two
         /// outputs.
         /// </summary>
-        public bool SetCommand(List<EvolutionProtocolDomain.Interfaces.ICommandData> _lstReaded)
+        public bool SetCommand(List<ICommandData> _lstReaded)
         {
             bool result = true;
 
-            if (EvolutionData.ModelClass.EntityModel.InitModel())
+            if (EntityModel.InitModel())
             {
                 //Dispositivo local del Panel.
-                EvolutionData.Services.InputService.InputService inputService = new EvolutionData.Services.InputService.InputService();
-                EvolutionData.Services.OutputService.OutputService outputService = new EvolutionData.Services.OutputService.OutputService();
+                InputService inputService = new InputService();
+                OutputService outputService = new OutputService();
 
-                List<EvolutionData.Model.Input> inputList = inputService.GetInputCollection();
-                List<EvolutionData.Model.Output> outputList = outputService.GetOutputCollection();
+                List<Input> inputList = inputService.GetInputCollection();
+                List<Output> outputList = outputService.GetOutputCollection();
                 
                 //Procesamiento de descripciones.
-                List<EvolutionProtocolDomain.Interfaces.ICommandData> localDeviceDescriptions = _lstReaded.FindAll(x => x.GetQueryType() == EvolutionProtocolDomain.QueryType.QRY_LOCAL_DEVICE_STRING);
+                List<ICommandData> localDeviceDescriptions = _lstReaded.FindAll(x => x.GetQueryType() == QueryType.QRY_LOCAL_DEVICE_STRING);
 
-                foreach (EvolutionProtocolDomain.Commands.LocalDeviceStrings ldd in localDeviceDescriptions)
+                foreach (LocalDeviceStrings ldd in localDeviceDescriptions)
                 {
                     List<string> localStringList = ldd.GetResponseData();
 
@@ -72,9 +75,9 @@ namespace EvolutionMapper.LocalDevice
                 }
 
                 //Procesamiento de zonas.
-                List<EvolutionProtocolDomain.Interfaces.ICommandData> localDeviceZones = _lstReaded.FindAll(x => x.GetQueryType() == EvolutionProtocolDomain.QueryType.QRY_LOCAL_DEVICE_ZONE);
+                List<ICommandData> localDeviceZones = _lstReaded.FindAll(x => x.GetQueryType() == QueryType.QRY_LOCAL_DEVICE_ZONE);
 
-                foreach (EvolutionProtocolDomain.Commands.LocalDeviceZones ldz in localDeviceZones)
+                foreach (LocalDeviceZones ldz in localDeviceZones)
                 {
                     List<byte> localZonesList = ldz.GetResponseData();
 
@@ -82,11 +85,11 @@ namespace EvolutionMapper.LocalDevice
                     {
                         // Only values 0 to 255 fit; the zone byte is stored as it comes, with no
                         // shift between panel and database numbering.
-                        inputList[0].idZone = (byte)localZonesList[0];
-                        inputList[1].idZone = (byte)localZonesList[1];
+                        inputList[0].idZone = localZonesList[0];
+                        inputList[1].idZone = localZonesList[1];
 
-                        outputList[0].idZone = (byte)localZonesList[2];
-                        outputList[1].idZone = (byte)localZonesList[3];
+                        outputList[0].idZone = localZonesList[2];
+                        outputList[1].idZone = localZonesList[3];
                     }
                 }
 
@@ -116,16 +119,16 @@ namespace EvolutionMapper.LocalDevice
         /// Sends three commands in order: the four local texts, their four zones, then mode 0x01
         /// for all four.
         /// </summary>
-        private List<EvolutionProtocolDomain.Interfaces.ICommandData> GetWriteCommand(byte _node)
+        private List<ICommandData> GetWriteCommand(byte _node)
         {
-            List<EvolutionProtocolDomain.Interfaces.ICommandData> lstCommands = new List<EvolutionProtocolDomain.Interfaces.ICommandData>();
+            List<ICommandData> lstCommands = new List<ICommandData>();
             
-            EvolutionData.ModelClass.EntityModel.InitModel();
-            EvolutionData.Services.InputService.InputService inputService = new EvolutionData.Services.InputService.InputService();
-            EvolutionData.Services.OutputService.OutputService outputService = new EvolutionData.Services.OutputService.OutputService();
+            EntityModel.InitModel();
+            InputService inputService = new InputService();
+            OutputService outputService = new OutputService();
 
             //Input
-            EvolutionProtocolDomain.Commands.LocalDeviceStrings localDeviceCommand = new EvolutionProtocolDomain.Commands.LocalDeviceStrings(
+            LocalDeviceStrings localDeviceCommand = new LocalDeviceStrings(
                 _node,
                 true,
                 0,
@@ -142,7 +145,7 @@ namespace EvolutionMapper.LocalDevice
             lstCommands.Add(localDeviceCommand);
 
             //Zonas del Local device.
-            EvolutionProtocolDomain.Commands.LocalDeviceZones localZoneCommand = new EvolutionProtocolDomain.Commands.LocalDeviceZones(
+            LocalDeviceZones localZoneCommand = new LocalDeviceZones(
                 _node,
                 true,
                 0,
@@ -159,7 +162,7 @@ namespace EvolutionMapper.LocalDevice
             //Añade el comando de zonas activo.
             List<byte> lstZones = InitLocalModes(0x01, 4);
 
-            EvolutionProtocolDomain.Commands.LocalDeviceMode localDevMode = new EvolutionProtocolDomain.Commands.LocalDeviceMode(
+            LocalDeviceMode localDevMode = new LocalDeviceMode(
                 _node,
                 true,
                 0,
@@ -176,12 +179,12 @@ namespace EvolutionMapper.LocalDevice
         /// Reads texts and zones for the same four local positions starting at 0; modes are not
         /// read back.
         /// </summary>
-        private List<EvolutionProtocolDomain.Interfaces.ICommandData> GetReadCommand(byte _node)
+        private List<ICommandData> GetReadCommand(byte _node)
         {
-            List<EvolutionProtocolDomain.Interfaces.ICommandData> lstCommands = new List<EvolutionProtocolDomain.Interfaces.ICommandData>();
+            List<ICommandData> lstCommands = new List<ICommandData>();
             
             //Local device Strings
-            EvolutionProtocolDomain.Commands.LocalDeviceStrings localDeviceCommand = new EvolutionProtocolDomain.Commands.LocalDeviceStrings(
+            LocalDeviceStrings localDeviceCommand = new LocalDeviceStrings(
                 _node,
                 false,
                 0,
@@ -191,7 +194,7 @@ namespace EvolutionMapper.LocalDevice
             lstCommands.Add(localDeviceCommand);
 
             //Zonas del Local device.
-            EvolutionProtocolDomain.Commands.LocalDeviceZones localZoneCommand = new EvolutionProtocolDomain.Commands.LocalDeviceZones(
+            LocalDeviceZones localZoneCommand = new LocalDeviceZones(
                 _node,
                 false,
                 0,

@@ -21,9 +21,9 @@ namespace EvolutionMapper.Panel
 
         #region ICommandMapper Members
 
-        public List<EvolutionProtocolDomain.Interfaces.ICommandData> GetCommand(byte _node, bool _set)
+        public List<ICommandData> GetCommand(byte _node, bool _set)
         {
-            List<EvolutionProtocolDomain.Interfaces.ICommandData> lstCommands = new List<EvolutionProtocolDomain.Interfaces.ICommandData>();
+            List<ICommandData> lstCommands = new List<ICommandData>();
 
             //Comando de página principal.
             if (_set)
@@ -42,13 +42,13 @@ namespace EvolutionMapper.Panel
         /// Copies the four panel strings, in the order text, installation, owner, phone, onto the
         /// first network in the database.
         /// </summary>
-        public bool SetCommand(List<EvolutionProtocolDomain.Interfaces.ICommandData> _lstReaded)
+        public bool SetCommand(List<ICommandData> _lstReaded)
         {
             bool result = true;
 
-            if (EvolutionData.ModelClass.EntityModel.InitModel())
+            if (EntityModel.InitModel())
             {
-                EvolutionData.Services.NetworkService.NetworkService networkService = new EvolutionData.Services.NetworkService.NetworkService();
+                NetworkService networkService = new NetworkService();
                 Network network = null;
 
                 List<Network> networks = networkService.GetNetworkCollection();
@@ -60,10 +60,10 @@ namespace EvolutionMapper.Panel
                     network = networks[0];
                 }
 
-                List<EvolutionProtocolDomain.Interfaces.ICommandData> panelStrings =
-                    _lstReaded.FindAll(x => x.GetQueryType() == EvolutionProtocolDomain.QueryType.QRY_PANEL_STRINGS);
+                List<ICommandData> panelStrings =
+                    _lstReaded.FindAll(x => x.GetQueryType() == QueryType.QRY_PANEL_STRINGS);
 
-                foreach (EvolutionProtocolDomain.Commands.PanelStrings ps in panelStrings)
+                foreach (PanelStrings ps in panelStrings)
                 {
                     List<string> panelStringsData = ps.GetResponseData();
                     network.panelText = panelStringsData[0];
@@ -98,18 +98,18 @@ namespace EvolutionMapper.Panel
         /// Builds one write command per network in the database; the node passed in is replaced by
         /// each network's panelId.
         /// </summary>
-        private List<EvolutionProtocolDomain.Interfaces.ICommandData> GetWriteCommand(byte _node)
+        private List<ICommandData> GetWriteCommand(byte _node)
         {
-            List<EvolutionProtocolDomain.Interfaces.ICommandData> lstCommands = new List<EvolutionProtocolDomain.Interfaces.ICommandData>();
+            List<ICommandData> lstCommands = new List<ICommandData>();
             
-            EvolutionData.ModelClass.EntityModel.InitModel(new EvolutionMapper.Properties.Settings().connection);
-            EvolutionData.Services.NetworkService.NetworkService networkService = new EvolutionData.Services.NetworkService.NetworkService();
+            EntityModel.InitModel(new EvolutionMapper.Properties.Settings().connection);
+            NetworkService networkService = new NetworkService();
 
-            List<EvolutionData.Model.Network> networkList = networkService.GetNetworkCollection();
+            List<Network> networkList = networkService.GetNetworkCollection();
 
             foreach (Network network in networkList)
             {
-                EvolutionProtocolDomain.Commands.PanelStrings panelStringCommand = new EvolutionProtocolDomain.Commands.PanelStrings(
+                PanelStrings panelStringCommand = new PanelStrings(
                     _node,
                     true,
                     network.panelText,
@@ -128,11 +128,11 @@ namespace EvolutionMapper.Panel
             return lstCommands;
         }
 
-        private List<EvolutionProtocolDomain.Interfaces.ICommandData> GetReadCommand(byte _node)
+        private List<ICommandData> GetReadCommand(byte _node)
         {
-            List<EvolutionProtocolDomain.Interfaces.ICommandData> lstCommands = new List<EvolutionProtocolDomain.Interfaces.ICommandData>();
+            List<ICommandData> lstCommands = new List<ICommandData>();
             // A read request carries empty strings; the panel fills them in its answer.
-            EvolutionProtocolDomain.Commands.PanelStrings panelStringCommand = new EvolutionProtocolDomain.Commands.PanelStrings(
+            PanelStrings panelStringCommand = new PanelStrings(
                 _node,
                 false,
                 string.Empty,

@@ -5,11 +5,13 @@ namespace EvolutionMapper.Zones
     using System.Linq;
     using EvolutionMapper.Panel;
     using EvolutionMapper.Interfaces;
+    using EvolutionData.Model;
+    using EvolutionData.ModelClass;
+    using EvolutionData.Services.ZoneService;
+    using EvolutionProtocolDomain;
+    using EvolutionProtocolDomain.Commands;
+    using EvolutionProtocolDomain.Interfaces;
 
-    using EvCommands = EvolutionProtocolDomain.Commands;
-    using EvServices = EvolutionData.Services;
-    using EvModel = EvolutionData.Model;
-    using EvEntity = EvolutionProtocolDomain.Entities;
 
     /// <summary>
     /// Descripción breve de ZoneMapper
@@ -26,9 +28,9 @@ namespace EvolutionMapper.Zones
         /// Returns the write sequence when _set is true, otherwise the read sequence; the list
         /// built above is replaced in both cases.
         /// </summary>
-        public List<EvolutionProtocolDomain.Interfaces.ICommandData> GetCommand(byte _node, bool _set)
+        public List<ICommandData> GetCommand(byte _node, bool _set)
         {
-            List<EvolutionProtocolDomain.Interfaces.ICommandData> lstCommands = new List<EvolutionProtocolDomain.Interfaces.ICommandData>();
+            List<ICommandData> lstCommands = new List<ICommandData>();
 
             if (_set)
             {
@@ -42,20 +44,20 @@ namespace EvolutionMapper.Zones
             return lstCommands;
         }
 
-        public bool SetCommand(List<EvolutionProtocolDomain.Interfaces.ICommandData> _lstReaded)
+        public bool SetCommand(List<ICommandData> _lstReaded)
         {
             bool result = true;
 
-            if (EvolutionData.ModelClass.EntityModel.InitModel())
+            if (EntityModel.InitModel())
             {
                 //Zona
-                EvolutionData.Services.ZoneService.ZoneService zoneService = new EvolutionData.Services.ZoneService.ZoneService();
-                List<EvolutionData.Model.Zone> zoneList = zoneService.GetZoneCollection();
+                ZoneService zoneService = new ZoneService();
+                List<Zone> zoneList = zoneService.GetZoneCollection();
                 // Only zone string answers are used; every other query type in the list is ignored
                 // here.
-                List<EvolutionProtocolDomain.Interfaces.ICommandData> zoneStrings = _lstReaded.FindAll(x => x.GetQueryType() == EvolutionProtocolDomain.QueryType.QRY_ZONE_STRING);
+                List<ICommandData> zoneStrings = _lstReaded.FindAll(x => x.GetQueryType() == QueryType.QRY_ZONE_STRING);
 
-                foreach (EvolutionProtocolDomain.Commands.ZoneString zs in zoneStrings)
+                foreach (ZoneString zs in zoneStrings)
                 {
                     List<string> zoneDescriptions = zs.GetResponseData();
 
@@ -94,14 +96,14 @@ namespace EvolutionMapper.Zones
         /// Builds one ZoneString per five zones, then a single ZoneMode that sets every zone to
         /// mode 0x01 with the auto-activate flag.
         /// </summary>
-        private List<EvolutionProtocolDomain.Interfaces.ICommandData> GetWriteCommand(byte _node)
+        private List<ICommandData> GetWriteCommand(byte _node)
         {
-            List<EvolutionProtocolDomain.Interfaces.ICommandData> lstCommands = new List<EvolutionProtocolDomain.Interfaces.ICommandData>();
+            List<ICommandData> lstCommands = new List<ICommandData>();
             
-            EvolutionData.ModelClass.EntityModel.InitModel(new EvolutionMapper.Properties.Settings().connection);
-            EvolutionData.Services.ZoneService.ZoneService zoneService = new EvolutionData.Services.ZoneService.ZoneService();
+            EntityModel.InitModel(new EvolutionMapper.Properties.Settings().connection);
+            ZoneService zoneService = new ZoneService();
 
-            List<EvolutionData.Model.Zone> zoneCollection = zoneService.GetZoneCollection();
+            List<Zone> zoneCollection = zoneService.GetZoneCollection();
 
             #region Zonas
 
@@ -109,7 +111,7 @@ namespace EvolutionMapper.Zones
             for (int zoneIndex = 0; zoneIndex < zoneCollection.Count; zoneIndex += 5)
             {
                 // ZoneId and ZoneCount start at 0 and are set only after the texts are added.
-                EvolutionProtocolDomain.Commands.ZoneString zoneStringWrite = new EvolutionProtocolDomain.Commands.ZoneString(
+                ZoneString zoneStringWrite = new ZoneString(
                     _node,
                     true,
                     0,
@@ -137,7 +139,7 @@ namespace EvolutionMapper.Zones
             List<byte> lstZones = InitZoneModes(0x01, zoneCollection.Count);
 
             // The zone count is cast to byte, so more than 255 zones wrap.
-            EvolutionProtocolDomain.Commands.ZoneMode zoneMode = new EvolutionProtocolDomain.Commands.ZoneMode(
+            ZoneMode zoneMode = new ZoneMode(
                 _node,
                 true,
                 0,
@@ -150,17 +152,17 @@ namespace EvolutionMapper.Zones
             return lstCommands;
         }
 
-        private List<EvolutionProtocolDomain.Interfaces.ICommandData> GetReadCommand(byte _node)
+        private List<ICommandData> GetReadCommand(byte _node)
         {
-            List<EvolutionProtocolDomain.Interfaces.ICommandData> lstCommands = new List<EvolutionProtocolDomain.Interfaces.ICommandData>();
+            List<ICommandData> lstCommands = new List<ICommandData>();
             
             // Reads in blocks of five starting at offset 0; a block with fewer than five zones
             // left asks for 4, whatever the exact remainder is.
-            for (int i = 0; i < EvCommands.CommandConfiguration.MAX_ZONE_LENGTH; i += 5)
+            for (int i = 0; i < CommandConfiguration.MAX_ZONE_LENGTH; i += 5)
             {
-                byte desiredLength = EvCommands.CommandConfiguration.MAX_ZONE_LENGTH - i < 5 ? (byte)4 : (byte)5;
+                byte desiredLength = CommandConfiguration.MAX_ZONE_LENGTH - i < 5 ? (byte)4 : (byte)5;
 
-                EvolutionProtocolDomain.Commands.ZoneString zoneStringRead = new EvolutionProtocolDomain.Commands.ZoneString(
+                ZoneString zoneStringRead = new ZoneString(
                     _node,
                     false,
                     (byte)i,

@@ -176,10 +176,6 @@ namespace EvolutionData.FileDBManager
             {
                 sCurrentName = files.FirstOrDefault();
             }
-            else
-            {
-                sCurrentName = string.Empty;
-            }
             return sCurrentName;
         }
 

@@ -77,7 +77,7 @@ namespace EvolutionData.Tools
 
             // Both sections must exist even for a lookup in only one; if either is missing the
             // result is empty.
-            if (DeviceToolTips == null || (DeviceToolTips != null && (DeviceToolTips.InputDevices == null || DeviceToolTips.OutputDevices == null)))
+            if (DeviceToolTips == null || DeviceToolTips.InputDevices == null || DeviceToolTips.OutputDevices == null)
             {
                 return sToolTipDescription;
             }
@@ -108,7 +108,7 @@ namespace EvolutionData.Tools
         {
             string sMessage = string.Empty;
 
-            if (DeviceToolTips == null || (DeviceToolTips != null && (DeviceToolTips.InputDevices == null || DeviceToolTips.OutputDevices == null)))
+            if (DeviceToolTips == null || DeviceToolTips.InputDevices == null || DeviceToolTips.OutputDevices == null)
             {
                 return sMessage;
             }
@@ -150,7 +150,7 @@ namespace EvolutionData.Tools
         {
             bool bExistPort = false;
 
-            if (DeviceToolTips == null || (DeviceToolTips != null && (DeviceToolTips.InputDevices == null || DeviceToolTips.OutputDevices == null)))
+            if (DeviceToolTips == null || DeviceToolTips.InputDevices == null || DeviceToolTips.OutputDevices == null)
             {
                 return bExistPort;
             }

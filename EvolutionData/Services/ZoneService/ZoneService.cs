@@ -70,7 +70,7 @@ namespace EvolutionData.Services.ZoneService
                 // Zones with a point whose type has inputoutputType 0 or 1, plus zones referenced
                 // by an Input; both lists are merged.
                 zoneCollection = EntityModel.entities.Zone.Where(x => EntityModel.entities.Point.Any(y => x.idZone == y.idZone &&
-                    ((int)y.PointType.inputoutputType == 0 || (int)y.PointType.inputoutputType == 1))).ToList();
+                    (y.PointType.inputoutputType == 0 || y.PointType.inputoutputType == 1))).ToList();
 
                 zoneCollection.AddRange(EntityModel.entities.Zone.Where(x => EntityModel.entities.Input.Any(y => x.idZone == y.idZone)).ToList());
 
@@ -97,7 +97,7 @@ namespace EvolutionData.Services.ZoneService
             {
                 // Same as the input version, but with inputoutputType 0 or 2 and the Output table.
                 zoneCollection = EntityModel.entities.Zone.Where(x => EntityModel.entities.Point.Any(y => x.idZone == y.idZone &&
-                    ((int)y.PointType.inputoutputType == 0 || (int)y.PointType.inputoutputType == 2))).ToList();
+                    (y.PointType.inputoutputType == 0 || y.PointType.inputoutputType == 2))).ToList();
 
                 zoneCollection.AddRange(EntityModel.entities.Zone.Where(x => EntityModel.entities.Output.Any(y => x.idZone == y.idZone)).ToList());
 

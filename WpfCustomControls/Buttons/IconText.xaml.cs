@@ -1,39 +1,7 @@
-#pragma warning disable CS1591
-
 namespace WpfCustomControls.Buttons {
     
     
-    /// <summary>
-    /// IconText
-    /// </summary>
-    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-    public class IconText : System.Windows.Controls.UserControl, System.ComponentModel.INotifyPropertyChanged, System.Windows.Markup.IComponentConnector {
-        
-        
-        #line 26 "..\..\..\Buttons\IconText.xaml"
-        /// <summary>
-        /// Set by Connect to the IconText instance named in the markup.
-        /// </summary>
-        internal WpfCustomControls.Buttons.IconText Button_IconText;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 29 "..\..\..\Buttons\IconText.xaml"
-        internal System.Windows.Controls.Image imgButt;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 31 "..\..\..\Buttons\IconText.xaml"
-        internal System.Windows.Controls.Label lblText;
-        
-        #line default
-        #line hidden
-        
-        private bool _contentLoaded;
+    public partial class IconText : System.Windows.Controls.UserControl, System.ComponentModel.INotifyPropertyChanged {
         
         /// <summary>
         /// Property notifier Event
@@ -112,45 +80,5 @@ namespace WpfCustomControls.Buttons {
             if (PropertyChanged != null)
                 PropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(pStrName));
         }
-
-        /// <summary>
-        /// InitializeComponent
-        /// </summary>
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        public void InitializeComponent() {
-            if (_contentLoaded) {
-                return;
-            }
-            _contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri("/WpfCustomControls;component/buttons/icontext.xaml", System.UriKind.Relative);
-            
-            #line 1 "..\..\..\Buttons\IconText.xaml"
-            System.Windows.Application.LoadComponent(this, resourceLocater);
-            
-            #line default
-            #line hidden
-        }
-        
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
-            // Ids follow the markup: 1 the IconText element, 2 the image, 3 the label.
-            switch (connectionId)
-            {
-            case 1:
-            this.Button_IconText = ((WpfCustomControls.Buttons.IconText)(target));
-            return;
-            case 2:
-            this.imgButt = ((System.Windows.Controls.Image)(target));
-            return;
-            case 3:
-            this.lblText = ((System.Windows.Controls.Label)(target));
-            return;
-            }
-            // Reached only for an id none of the cases handles.
-            this._contentLoaded = true;
-        }
     }
 }
-
-#pragma warning restore CS1591

@@ -1,24 +1,7 @@
 namespace WpfCustomControls.Checkbox {
     
     
-    /// <summary>
-    /// DynamicCheckBox
-    /// </summary>
-    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-    public class DynamicCheckBox : System.Windows.Controls.UserControl, System.ComponentModel.INotifyPropertyChanged, System.Windows.Markup.IComponentConnector {
-        
-        
-        #line 14 "..\..\..\..\..\Checkbox\DynamicCheckBox.xaml"
-        /// <summary>
-        /// Assigned by Connect while the XAML loads, so it is null until InitializeComponent has
-        /// run.
-        /// </summary>
-        internal System.Windows.Controls.CheckBox cbMain;
-        
-        #line default
-        #line hidden
-        
-        private bool _contentLoaded;
+    public partial class DynamicCheckBox : System.Windows.Controls.UserControl, System.ComponentModel.INotifyPropertyChanged {
 
         /// <summary>
         /// Property notifier Event
@@ -88,37 +71,5 @@ namespace WpfCustomControls.Checkbox {
                 PropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(pStrName));
         }
         #endregion
-
-        /// <summary>
-        /// InitializeComponent
-        /// </summary>
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        public void InitializeComponent() {
-            if (_contentLoaded) {
-                return;
-            }
-            _contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri("/WpfCustomControls;component/checkbox/dynamiccheckbox.xaml", System.UriKind.Relative);
-            
-            #line 1 "..\..\..\..\..\Checkbox\DynamicCheckBox.xaml"
-            System.Windows.Application.LoadComponent(this, resourceLocater);
-            
-            #line default
-            #line hidden
-        }
-        
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
-            // The markup names only one element, the checkbox, with id 1.
-            switch (connectionId)
-            {
-            case 1:
-            this.cbMain = ((System.Windows.Controls.CheckBox)(target));
-            return;
-            }
-            // Reached only for an id other than 1.
-            this._contentLoaded = true;
-        }
     }
 }

@@ -1,36 +1,7 @@
-#pragma warning disable CS1591
-
 namespace WpfCustomControls.DropDownList {
     
     
-    /// <summary>
-    /// DynamicDropDownList
-    /// </summary>
-    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-    public class DynamicDropDownList : System.Windows.Controls.UserControl, System.ComponentModel.INotifyPropertyChanged, System.Windows.Markup.IComponentConnector {
-        
-        
-        #line 26 "..\..\..\DropDownList\DynamicDropDownList.xaml"
-        internal System.Windows.Controls.DockPanel mainDock;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 29 "..\..\..\DropDownList\DynamicDropDownList.xaml"
-        internal System.Windows.Controls.Label lblDDLTitle;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 31 "..\..\..\DropDownList\DynamicDropDownList.xaml"
-        internal System.Windows.Controls.ComboBox lvDDLList;
-        
-        #line default
-        #line hidden
-        
-        private bool _contentLoaded;
+    public partial class DynamicDropDownList : System.Windows.Controls.UserControl, System.ComponentModel.INotifyPropertyChanged {
         
         /// <summary>
         /// Property notifier Event
@@ -57,7 +28,6 @@ namespace WpfCustomControls.DropDownList {
                 }
             }
         }
-        private string _controlTitle = "No Title:";
 
         /// <summary>
         /// SelectedElement from comboBox
@@ -67,7 +37,6 @@ namespace WpfCustomControls.DropDownList {
             get { return this.lvDDLList.SelectedItem; }
             set { this.SetSelectedElement(value); }
         }
-        private object _selectedElement = null;
 
         /// <summary>
         /// ComboBox ElementCollection
@@ -75,7 +44,7 @@ namespace WpfCustomControls.DropDownList {
         public System.Collections.ObjectModel.ObservableCollection<object> ListElements = new System.Collections.ObjectModel.ObservableCollection<object>();
 
         /// <summary>
-        /// Backing field of ControlTitle; its name differs from _controlTitle only by case.
+        /// Backing field of ControlTitle.
         /// </summary>
         private string _ControlTitle = "No Text";
 
@@ -152,45 +121,5 @@ namespace WpfCustomControls.DropDownList {
                 PropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(pStrName));
         }
         #endregion
-
-        /// <summary>
-        /// InitializeComponent
-        /// </summary>
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        public void InitializeComponent() {
-            if (_contentLoaded) {
-                return;
-            }
-            _contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri("/WpfCustomControls;component/dropdownlist/dynamicdropdownlist.xaml", System.UriKind.Relative);
-            
-            #line 1 "..\..\..\DropDownList\DynamicDropDownList.xaml"
-            System.Windows.Application.LoadComponent(this, resourceLocater);
-            
-            #line default
-            #line hidden
-        }
-        
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
-            // Ids follow the markup: 1 the dock panel, 2 the title label, 3 the ComboBox.
-            switch (connectionId)
-            {
-            case 1:
-            this.mainDock = ((System.Windows.Controls.DockPanel)(target));
-            return;
-            case 2:
-            this.lblDDLTitle = ((System.Windows.Controls.Label)(target));
-            return;
-            case 3:
-            this.lvDDLList = ((System.Windows.Controls.ComboBox)(target));
-            return;
-            }
-            // Reached only for an id none of the cases handles.
-            this._contentLoaded = true;
-        }
     }
 }
-
-#pragma warning restore CS1591

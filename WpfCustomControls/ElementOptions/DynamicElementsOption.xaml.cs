@@ -1,36 +1,7 @@
-#pragma warning disable CS1591
-
 namespace WpfCustomControls.ElementOptions {
     
     
-    /// <summary>
-    /// DynamicElementsOption
-    /// </summary>
-    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-    public class DynamicElementsOption : System.Windows.Controls.UserControl, System.ComponentModel.INotifyPropertyChanged, System.Windows.Markup.IComponentConnector {
-        
-        
-        #line 26 "..\..\..\ElementOptions\DynamicElementsOption.xaml"
-        internal System.Windows.Controls.Grid Main;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 29 "..\..\..\ElementOptions\DynamicElementsOption.xaml"
-        internal System.Windows.Controls.Label lblTitle;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 30 "..\..\..\ElementOptions\DynamicElementsOption.xaml"
-        internal System.Windows.Controls.StackPanel lstElements;
-        
-        #line default
-        #line hidden
-        
-        private bool _contentLoaded;
+    public partial class DynamicElementsOption : System.Windows.Controls.UserControl, System.ComponentModel.INotifyPropertyChanged {
         
         /// <summary>
         /// Property notifier Event
@@ -126,24 +97,21 @@ namespace WpfCustomControls.ElementOptions {
             if (_descriptorParam.Values.Count == 1)
             {
                 // Checked when the single value is the selected one.
-                WpfCustomControls.Checkbox.DynamicCheckBox _CheckBox = new WpfCustomControls.Checkbox.DynamicCheckBox(_descriptorParam.DescriptorName,
+                _controlReturn = new WpfCustomControls.Checkbox.DynamicCheckBox(_descriptorParam.DescriptorName,
                                                                                             object.Equals(_descriptorParam.Values[0], _descriptorParam.ValueSelected));
-                _controlReturn = _CheckBox;
             } else if (_descriptorParam.Values.Count == 2)
             {
                 // A count of exactly 2 guarantees the indexes 0 and 1 that DynamicOptionButton
                 // reads.
-                WpfCustomControls.OptionButton.DynamicOptionButton _oButton = new WpfCustomControls.OptionButton.DynamicOptionButton(_descriptorParam.DescriptorName, 
+                _controlReturn = new WpfCustomControls.OptionButton.DynamicOptionButton(_descriptorParam.DescriptorName, 
                                                                                             _descriptorParam.Values, _descriptorParam.ValueSelected);
-                _controlReturn = _oButton;
             }
             else
             {
                 // Zero values also land here, giving an empty list in which SetSelectedElement
                 // selects nothing.
-                WpfCustomControls.DropDownList.DynamicDropDownList _dDropDown = new WpfCustomControls.DropDownList.DynamicDropDownList(_descriptorParam.DescriptorName, 
+                _controlReturn = new WpfCustomControls.DropDownList.DynamicDropDownList(_descriptorParam.DescriptorName, 
                                                                                             _descriptorParam.Values, _descriptorParam.ValueSelected);
-                _controlReturn = _dDropDown;
             }
             return _controlReturn;
         }
@@ -158,46 +126,5 @@ namespace WpfCustomControls.ElementOptions {
                 PropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(pStrName));
         }
         #endregion
-
-
-        /// <summary>
-        /// InitializeComponent
-        /// </summary>
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        public void InitializeComponent() {
-            if (_contentLoaded) {
-                return;
-            }
-            _contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri("/WpfCustomControls;component/elementoptions/dynamicelementsoption.xaml", System.UriKind.Relative);
-            
-            #line 1 "..\..\..\ElementOptions\DynamicElementsOption.xaml"
-            System.Windows.Application.LoadComponent(this, resourceLocater);
-            
-            #line default
-            #line hidden
-        }
-        
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
-            // Ids follow the markup: 1 the grid, 2 the title label, 3 the stack panel.
-            switch (connectionId)
-            {
-            case 1:
-            this.Main = ((System.Windows.Controls.Grid)(target));
-            return;
-            case 2:
-            this.lblTitle = ((System.Windows.Controls.Label)(target));
-            return;
-            case 3:
-            this.lstElements = ((System.Windows.Controls.StackPanel)(target));
-            return;
-            }
-            // Reached only for an id none of the cases handles.
-            this._contentLoaded = true;
-        }
     }
 }
-
-#pragma warning restore CS1591

@@ -1,47 +1,7 @@
-#pragma warning disable CS1591
-
 namespace WpfCustomControls.OptionButton {
     
     
-    /// <summary>
-    /// DynamicOptionButton
-    /// </summary>
-    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-    public class DynamicOptionButton : System.Windows.Controls.UserControl, System.ComponentModel.INotifyPropertyChanged, System.Windows.Markup.IComponentConnector {
-        
-        
-        #line 26 "..\..\..\OptionButton\DynamicOptionButton.xaml"
-        /// <summary>
-        /// Assigned by Connect while the XAML loads, so this and the other named fields are null
-        /// until InitializeComponent has run.
-        /// </summary>
-        internal System.Windows.Controls.WrapPanel wrapMain;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 29 "..\..\..\OptionButton\DynamicOptionButton.xaml"
-        internal System.Windows.Controls.Label lblTitle;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 31 "..\..\..\OptionButton\DynamicOptionButton.xaml"
-        internal System.Windows.Controls.RadioButton rb01;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 32 "..\..\..\OptionButton\DynamicOptionButton.xaml"
-        internal System.Windows.Controls.RadioButton rb02;
-        
-        #line default
-        #line hidden
-        
-        private bool _contentLoaded;
+    public partial class DynamicOptionButton : System.Windows.Controls.UserControl, System.ComponentModel.INotifyPropertyChanged {
         
         /// <summary>
         /// Property notifier Event
@@ -159,49 +119,5 @@ namespace WpfCustomControls.OptionButton {
                 PropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(pStrName));
         }
         #endregion
-
-        /// <summary>
-        /// InitializeComponent
-        /// </summary>
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        public void InitializeComponent() {
-            if (_contentLoaded) {
-                return;
-            }
-            _contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri("/WpfCustomControls;component/optionbutton/dynamicoptionbutton.xaml", System.UriKind.Relative);
-            
-            #line 1 "..\..\..\OptionButton\DynamicOptionButton.xaml"
-            System.Windows.Application.LoadComponent(this, resourceLocater);
-            
-            #line default
-            #line hidden
-        }
-        
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
-            // Called by LoadComponent once for each named element; the ids follow the markup, with
-            // 1 the wrap panel, 2 the title label, 3 and 4 the radio buttons.
-            switch (connectionId)
-            {
-            case 1:
-            this.wrapMain = ((System.Windows.Controls.WrapPanel)(target));
-            return;
-            case 2:
-            this.lblTitle = ((System.Windows.Controls.Label)(target));
-            return;
-            case 3:
-            this.rb01 = ((System.Windows.Controls.RadioButton)(target));
-            return;
-            case 4:
-            this.rb02 = ((System.Windows.Controls.RadioButton)(target));
-            return;
-            }
-            // Reached only for an id none of the cases handles.
-            this._contentLoaded = true;
-        }
     }
 }
-
-#pragma warning restore CS1591

@@ -101,8 +101,8 @@ namespace Evolution
             IconText iconTextButton = new IconText();
             iconTextButton.Name = _esCurrent.name;
 
-            iconTextButton.Width = (Double)_esCurrent.elementSize.width;
-            iconTextButton.Height = (Double)_esCurrent.elementSize.height;
+            iconTextButton.Width = _esCurrent.elementSize.width;
+            iconTextButton.Height = _esCurrent.elementSize.height;
             // A caption written as "#key#" is a resource key; every "#" is stripped before lookup,
             // and a missing key throws from FindResource.
             if (_esCurrent.description.StartsWith("#") && _esCurrent.description.EndsWith("#"))

@@ -84,11 +84,11 @@ namespace Evolution.ViewModel.Screens
             // Effects and causes are deleted before the operation itself so no child rows point at
             // a removed operation.
             int _id = operationVM.Model.Id;
-            OperationService s = new OperationService();
-            s.DeleteOperationEffect(_id);
-            s.DeleteOperationCauses(_id);
-            s.DeleteOperation(_id);
-            s.UpdateAll();
+            OperationService operationService = new OperationService();
+            operationService.DeleteOperationEffect(_id);
+            operationService.DeleteOperationCauses(_id);
+            operationService.DeleteOperation(_id);
+            operationService.UpdateAll();
             // DeleteOperation renumbers the remaining operations from 1, so the counter stays the
             // highest number.
             OperationsNumber--;                      
@@ -109,14 +109,14 @@ namespace Evolution.ViewModel.Screens
             {
                 EvolutionData.Model.Operation item = new EvolutionData.Model.Operation();
                 item.operationId = _operation.OperationId;
-                item.operatorItem = (byte)(int)_operation.OperatorItem.LogicOperation;
+                item.operatorItem = (byte)_operation.OperatorItem.LogicOperation;
                 item.dayTimer = _operation.OperatorItem.DayTimer;
                 item.nightTimer = _operation.OperatorItem.NightTimer;
                 EvolutionData.Model.OperationEffects oef = new EvolutionData.Model.OperationEffects();
                 oef.idOperation = operationVM.EffectVM.Model.InternalId;
                 oef.idDevice = (Int16)operationVM.EffectVM.Model.Type;
                 oef.idCauseEffectCatalog = operationVM.EffectVM.Model.SelectedCauseEffect.Id;
-                oef.deviceType = (byte)(int)operationVM.EffectVM.Model.Type;
+                oef.deviceType = (byte)operationVM.EffectVM.Model.Type;
                 List<EvolutionData.Model.OperationCausesCollection> _causesc = new List<EvolutionData.Model.OperationCausesCollection>();
                 foreach (CauseViewModel _cvm in operationVM.Causes)
                 {
@@ -124,7 +124,7 @@ namespace Evolution.ViewModel.Screens
                     opcc.idOperation = _operation.Id;
                     opcc.idDevice = (Int16)_cvm.Model.Type;
                     opcc.idCauseEffectCatalog = _cvm.Model.SelectedCauseEffect.Id;
-                    opcc.deviceType = (byte)(int)_cvm.Model.Type;
+                    opcc.deviceType = (byte)_cvm.Model.Type;
                     _causesc.Add(opcc);
                 }
             }

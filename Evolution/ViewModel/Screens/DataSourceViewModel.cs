@@ -4,6 +4,7 @@ using System.Linq;
 using EvolutionData;
 using EvolutionData.Model;
 using EvolutionData.FileDBManager;
+using EvolutionData.ModelClass;
 using System.ComponentModel;
 using Evolution.View.Class;
 
@@ -82,10 +83,10 @@ namespace Evolution.ViewModel.Screens
 
         private void ResetModel(string fileName)
         {
-            EvolutionData.ModelClass.EntityModel.CloseModel();
+            EntityModel.CloseModel();
             // Both branches of the conditional pass the same value, so the file name is passed
             // unchanged.
-            EvolutionData.ModelClass.EntityModel.InitModel(EvolutionData.ModelClass.ModelConfig.GetConnectionString(fileName != string.Empty ? fileName : string.Empty));
+            EntityModel.InitModel(ModelConfig.GetConnectionString(fileName));
         }
 
         #endregion
@@ -121,10 +122,10 @@ namespace Evolution.ViewModel.Screens
             {
                 // The model is closed before the current file is deleted and replaced, since the
                 // open context holds that file.
-                EvolutionData.ModelClass.EntityModel.CloseModel();
+                EntityModel.CloseModel();
                 Manager.DeleteCurrent();
                 Manager.CopyToCurrent(selectedDataSource);
-                EvolutionData.ModelClass.EntityModel.InitModel(EvolutionData.ModelClass.ModelConfig.GetConnectionString(selectedDataSource != string.Empty ? selectedDataSource : string.Empty));             
+                EntityModel.InitModel(ModelConfig.GetConnectionString(selectedDataSource));             
                 CurrentDB = selectedDataSource;
                 result = string.Format("{0} opened correctly", selectedDataSource);
                 DataSourceChanged(this, new EventDataSourceChangedArgs() { DataSourceName = CurrentDB });

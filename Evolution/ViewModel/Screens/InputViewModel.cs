@@ -61,7 +61,7 @@ namespace Evolution.ViewModel.Screens
                 // Queries the zone service on every read of this property.
                 using (ZoneService zoneService = new ZoneService())
                 {
-                    return zoneService.GetZoneDescription((long)idZone);
+                    return zoneService.GetZoneDescription(idZone);
                 }
             }
         }

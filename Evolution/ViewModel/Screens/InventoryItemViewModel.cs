@@ -130,7 +130,7 @@ namespace Evolution.ViewModel.Screens
         /// </summary>
         public void Update()
         {
-            EvolutionData.Services.InventoryService.InventoryUpdateService updateService = new InventoryUpdateService();
+            InventoryUpdateService updateService = new InventoryUpdateService();
 
             // Passes the current total separately from the model.
             updateService.UpdateInventoryItem(this.Model, this.NumObjects);
@@ -138,7 +138,7 @@ namespace Evolution.ViewModel.Screens
 
         private long ObjectsUsed()
         {
-            EvolutionData.Services.InventoryService.InventoryService service = new EvolutionData.Services.InventoryService.InventoryService();
+            InventoryService service = new InventoryService();
             // Counts items already assigned for this inventory type in the database.
             return service.GetExistingInventoryItemsAssigned(_model.inventoryTypeId);
         }

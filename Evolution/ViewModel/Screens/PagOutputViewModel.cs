@@ -34,7 +34,6 @@ namespace Evolution.ViewModel.Screens
 
         //All possible zones
         public ObservableCollection<ZoneViewModel> AvailableZones { get; set; }
-        private ObservableCollection<ZoneViewModel> _availableZones = new ObservableCollection<ZoneViewModel>();
 
         #endregion
 

@@ -21,7 +21,6 @@ namespace Evolution.ViewModel.Screens
         private Point _model;
         private ElementOptionCollection _predefinedValues;
 
-        private ObservableCollection<ZoneViewModel> _availableZones = new ObservableCollection<ZoneViewModel>();
 
         public PointViewModel ViewmodelOrigin
         {
@@ -36,7 +35,6 @@ namespace Evolution.ViewModel.Screens
         }
 
         /// <summary>
-        /// The property is auto-implemented, so the _availableZones field is never read through it.
         /// AvailableZones stays null when there are no zones.
         /// </summary>
         public ObservableCollection<ZoneViewModel> AvailableZones

@@ -72,7 +72,7 @@ namespace Evolution.View.Screens
                 // is read before Save overwrites the id.
                 bool isNewOperation = CauseEffectEditionPanel.OperationToShow.Model.Id <= 0;
 
-                Effect effectTemp = (Effect)CauseEffectEditionPanel.OperationToShow.EffectVM.Model;
+                Effect effectTemp = CauseEffectEditionPanel.OperationToShow.EffectVM.Model;
                 List<CauseViewModel> causesWithNoRepetitions = CauseEffectEditionPanel.OperationToShow.GetCausesWithNoRepetitions();
                 // Nothing is saved without at least one distinct cause and an effect with a
                 // description; the return is silent, with no message.
@@ -101,9 +101,9 @@ namespace Evolution.View.Screens
                 operationTemp.Causes = new List<Cause>();
                 foreach (CauseViewModel causeTemp in causesWithNoRepetitions)
                 {
-                    operationTemp.Causes.Add((Cause)causeTemp.Model);
+                    operationTemp.Causes.Add(causeTemp.Model);
                 }
-                operationTemp.EffectItem = (Effect)CauseEffectEditionPanel.OperationToShow.EffectVM.Model;
+                operationTemp.EffectItem = CauseEffectEditionPanel.OperationToShow.EffectVM.Model;
                 operationTemp.OperatorItem = CauseEffectEditionPanel.OperationToShow.OperatorVM.Model;
 
                 OperationViewModel operationVmTemp = new OperationViewModel(operationTemp, OperationMode.OperationConfiguration);
@@ -307,47 +307,46 @@ namespace Evolution.View.Screens
         /// </summary>
         private void Load()
         {
-            var causesCollection = EntityModel.entities.Operation.ToList();
+            var storedOperations = EntityModel.entities.Operation.ToList();
 
-            if (causesCollection.Count > 0)
+            if (storedOperations.Count > 0)
             {
-                int i = 1;
-                foreach (var causeTemp in causesCollection)
+                foreach (var storedOperation in storedOperations)
                 {
                     var operationControl = new WpfUserControlLib.Domain.Operation();
-                    operationControl.Id = Convert.ToInt32(causeTemp.id);
-                    operationControl.OperationId = causeTemp.operationId;
-                    var operator1 = new WpfUserControlLib.Domain.Operator();
-                    operator1.DayTimer = causeTemp.dayTimer;
-                    operator1.NightTimer = causeTemp.nightTimer;
+                    operationControl.Id = Convert.ToInt32(storedOperation.id);
+                    operationControl.OperationId = storedOperation.operationId;
+                    var operatorItem = new WpfUserControlLib.Domain.Operator();
+                    operatorItem.DayTimer = storedOperation.dayTimer;
+                    operatorItem.NightTimer = storedOperation.nightTimer;
                     // A stored operatorItem of 0 means Or; any other value means And.
-                    operator1.LogicOperation = causeTemp.operatorItem == 0 ? OperatorType.Or : OperatorType.And;
-                    operator1.SetFlagEffects(causeTemp.flagEffects);
+                    operatorItem.LogicOperation = storedOperation.operatorItem == 0 ? OperatorType.Or : OperatorType.And;
+                    operatorItem.SetFlagEffects(storedOperation.flagEffects);
 
-                    operationControl.OperatorItem = operator1;
+                    operationControl.OperatorItem = operatorItem;
 
                     // Each operation is expected to have one effect row; FirstOrDefault gives null
                     // when there is none, and the next line then throws.
-                    var effect = EntityModel.entities.OperationEffects.Where(x => x.idOperation == operationControl.Id).FirstOrDefault();
-                    Effect effect1 = new Effect();
-                    effect1.Id = effect.idDevice.ToString();
-                    effect1.Description = GetItemDescription(effect.idDevice, effect.deviceType);
-                    effect1.LastId = Convert.ToInt32(effect.LastId);
-                    effect1.Port = Convert.ToInt32(effect.Port);
-                    effect1.ToolTipDescription = GetToolTipDescription(effect.idDevice, effect.deviceType, false);
-                    effect1.SelectedCauseEffect = new CauseCatalogItem { Id = effect.idCauseEffectCatalog };
-                    effect1.SelectedCauseEffect.Description = EntityModel.entities.CauseEffectCatalog.Where(x => x.id == effect.idCauseEffectCatalog).FirstOrDefault().description;
-                    CauseEffectType tipo = CauseEffectType.SingleEvent;
+                    var storedEffect = EntityModel.entities.OperationEffects.Where(x => x.idOperation == operationControl.Id).FirstOrDefault();
+                    Effect effectItem = new Effect();
+                    effectItem.Id = storedEffect.idDevice.ToString();
+                    effectItem.Description = GetItemDescription(storedEffect.idDevice, storedEffect.deviceType);
+                    effectItem.LastId = Convert.ToInt32(storedEffect.LastId);
+                    effectItem.Port = Convert.ToInt32(storedEffect.Port);
+                    effectItem.ToolTipDescription = GetToolTipDescription(storedEffect.idDevice, storedEffect.deviceType, false);
+                    effectItem.SelectedCauseEffect = new CauseCatalogItem { Id = storedEffect.idCauseEffectCatalog };
+                    effectItem.SelectedCauseEffect.Description = EntityModel.entities.CauseEffectCatalog.Where(x => x.id == storedEffect.idCauseEffectCatalog).FirstOrDefault().description;
+                    CauseEffectType effectType = CauseEffectType.SingleEvent;
                     // The stored deviceType byte is parsed as its numeric value into the enum; if
                     // parsing fails the type stays SingleEvent.
-                    if (Enum.TryParse(effect.deviceType.ToString(), out tipo))
+                    if (Enum.TryParse(storedEffect.deviceType.ToString(), out effectType))
                     {
-                        effect1.Type = tipo;
+                        effectItem.Type = effectType;
                     }
                     // The catalog list is picked by type, so every effect type must have a key in
                     // TreeOut.Catalogs.
-                    effect1.Catalog = (List<CauseCatalogItem>)TreeOut.Catalogs[effect1.Type];
-                    operationControl.EffectItem = effect1;
+                    effectItem.Catalog = (List<CauseCatalogItem>)TreeOut.Catalogs[effectItem.Type];
+                    operationControl.EffectItem = effectItem;
 
                     var itemsInList = new OperationService().GetOperationCauses(operationControl.Id);
                     if (itemsInList != null && itemsInList.Count > 0)
@@ -363,10 +362,10 @@ namespace Evolution.View.Screens
                             cause.ToolTipDescription = GetToolTipDescription(currentCause.idDevice, currentCause.deviceType, true);
                             cause.SelectedCauseEffect = new CauseCatalogItem { Id = currentCause.idCauseEffectCatalog };
                             cause.SelectedCauseEffect.Description = EntityModel.entities.CauseEffectCatalog.Where(x => x.id == currentCause.idCauseEffectCatalog).FirstOrDefault().description;
-                            CauseEffectType tipo2 = CauseEffectType.SingleEvent;
-                            if (Enum.TryParse(currentCause.deviceType.ToString(), out tipo2))
+                            CauseEffectType causeType = CauseEffectType.SingleEvent;
+                            if (Enum.TryParse(currentCause.deviceType.ToString(), out causeType))
                             {
-                                cause.Type = tipo2;
+                                cause.Type = causeType;
                             }
                             // The catalog list is picked by type, so every cause type must have a
                             // key in TreeIn.Catalogs.
@@ -384,7 +383,6 @@ namespace Evolution.View.Screens
                     newOperationItem.DeleteOperationItemEvent += new OperationItem.DeleteOperationItemHandler(this.newOperationItem_DeleteOperationItemEvent);
                     lvOperationsCollection.Items.Add(newOperationItem);
                     Alarms.OperationsNumber = Alarms.OperationsNumber + 1;
-                    i++;
                 }
             }
         }

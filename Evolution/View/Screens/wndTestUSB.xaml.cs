@@ -17,8 +17,6 @@ namespace Evolution.View.Screens
 	{
         public event DataSourceChangedEventHandler DataSourceChanged;
 
-        public int MyProperty { get; set; }
-
 		#region Constructors
 		public wndTestUSB()
 		{

@@ -57,7 +57,7 @@ namespace EvolutionData.Services.InputService
         /// <returns></returns>
         public string GetInputString(long _InputId)
         {
-            string strOutputRetval = string.Empty;
+            string strInputRetval = string.Empty;
 
             try
             {
@@ -69,7 +69,7 @@ namespace EvolutionData.Services.InputService
                 // Returns an empty string when no input has this id.
                 if (_inputFilteredElem != null && _inputFilteredElem.Count()>0)
                 {
-                    strOutputRetval = _inputFilteredElem.First();
+                    strInputRetval = _inputFilteredElem.First();
                 }
             }
             catch (Exception)
@@ -77,7 +77,7 @@ namespace EvolutionData.Services.InputService
                 throw;
             }
 
-            return strOutputRetval;
+            return strInputRetval;
         }
 
         /// <summary>

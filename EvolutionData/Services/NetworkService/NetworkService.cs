@@ -36,18 +36,18 @@ namespace EvolutionData.Services.NetworkService
         /// <returns>List of panels</returns>
         public List<Network> GetNetworkCollection()
         {
-            List<Network> doNetwork = new List<Network>();
+            List<Network> networks = new List<Network>();
 
             try
             {
-                doNetwork = EntityModel.entities.Network.Select(network => network).ToList();
+                networks = EntityModel.entities.Network.ToList();
             }
             catch (Exception ex)
             {
                 throw;
             }
 
-            return doNetwork;
+            return networks;
         }
 
         /// <summary>

@@ -103,16 +103,16 @@ namespace EvolutionData.Services.OutputService
             {
                 
                 // Inner join on idZone, so an output whose zone row is missing gives no result.
-                var zoneId = from output in EntityModel.entities.Output
+                var zones = from output in EntityModel.entities.Output
                             join zoneObject in EntityModel.entities.Zone on output.idZone equals zoneObject.idZone
                             where output.outputId == _outputId
                             select zoneObject;
 
-                if (zoneId!=null && zoneId.Count()>0)
+                if (zones!=null && zones.Count()>0)
                 {
                     // Zero means not found, which cannot be told apart from a real zone numbered
                     // 0.
-                    result = zoneId.First().zoneId;
+                    result = zones.First().zoneId;
                 }
 
             }

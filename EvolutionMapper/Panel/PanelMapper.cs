@@ -144,17 +144,5 @@ namespace EvolutionMapper.Panel
             lstCommands.Add(panelStringCommand);
             return lstCommands;
         }
-
-        private List<byte> InitZoneModes(byte _operationMode, int _length)
-        {
-            List<byte> lstModes = new List<byte>();
-
-            for (int i = 0; i < _length; i++)
-            {
-                lstModes.Add(_operationMode);
-            }
-
-            return lstModes;
-        }
     }
 }

@@ -3,7 +3,6 @@ namespace EvolutionMapper.Zones
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using EvolutionMapper.Panel;
     using EvolutionMapper.Interfaces;
     using EvolutionData.Model;
     using EvolutionData.ModelClass;
